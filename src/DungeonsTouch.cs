@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public class DungeonsTouch : MonoBehaviour
+{
+    [SerializeField]
+    private BottonTeleportDung _chestTouchPanel;
+    
+    private bool _inventoryOpen;
+    [SerializeField]
+    private byte _IDDung;
+
+    private void OnTriggerEnter(Collider collision)
+    {
+        if (collision.gameObject.tag.Contains("Player"))
+        {
+            // The flag means the button already exists. The prefab is created on the first player
+            // entry only and reused afterwards.
+            if (!_inventoryOpen)
+            {
+                // The prefab must sit at this path under a Resources folder.
+                GameObject _buttonTeleportPrefab = Resources.Load<GameObject>("Dungeons/ButtonOpenDungeon");
+                GameObject CivilizationButtonTeleport_ = Instantiate(_buttonTeleportPrefab, transform.position, transform.rotation);
+                _chestTouchPanel = CivilizationButtonTeleport_.GetComponent<BottonTeleportDung>();
+
+                _chestTouchPanel._button.GetComponent<Button>().onClick.AddListener(OpenTeleportButton);
+                // Parented to the trigger so the button goes away with it.
+                CivilizationButtonTeleport_.transform.SetParent(this.gameObject.transform);
+                _inventoryOpen = true;
+            }
+            _chestTouchPanel._button.SetActive(true);
+        }
+    }
+
+    private void OnTriggerExit(Collider collision)
+    {
+        if (collision.gameObject.tag.Contains("Player"))
+        {
+            _chestTouchPanel._button.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// Clicking hides the button until the player enters the trigger again.
+    /// </summary>
+    public void OpenTeleportButton()
+    {
+        _chestTouchPanel._button.SetActive(false);
+    }
+
+}

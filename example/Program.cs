@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        EngineHost.RunFrames(1);
+    }
+}

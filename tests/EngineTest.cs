@@ -1,0 +1,21 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine's state is static: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts from an empty scene, empty PlayerPrefs and a seeded Random.</summary>
+public abstract class EngineTest
+{
+    protected EngineTest()
+    {
+        EngineHost.Reset();
+        GameControllerStatic.CurLevel = 0;
+        UnityEngine.Random.InitState(1);
+    }
+
+    protected static object Get(object target, string field) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+}

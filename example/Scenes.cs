@@ -46,7 +46,7 @@ public static class Scenes
         {
             panels[i] = Add<MinePanelMine>("MinePanel" + i, ui);
             Set(panels[i], ("_idItem", (byte)i), ("_openMineLocation", (byte)i), ("_IDNeedTypeOre", (byte)(i == 0 ? 0 : i - 1)),
-                ("_loced", i == 0), ("_imageLock", New("Lock", panels[i].transform)), ("_button", New("Open", panels[i].transform)),
+                ("_loced", i == 0), ("_imageLock", New("Lock", panels[i].transform, i > 0)), ("_button", New("Open", panels[i].transform, i == 0)),
                 ("_openMine", New("Opened", panels[i].transform, false)), ("NextLevel", i < 2 ? panels[i + 1] : null),
                 ("_needoreText", Add<Text>("Need", panels[i].transform)), ("_sound", Sound(ui)), ("_buttonManagerTown", teleport));
         }

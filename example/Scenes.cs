@@ -68,6 +68,7 @@ public static class Scenes
             {
                 var buildButton = Add<UpdateBuildButton>("Build" + i + "_" + j, ui);
                 Set(buildButton, ("_updateLvl", i), ("_updateId", j), ("_buildNPC", build));
+                buildButton.gameObject.SetActive(false);
                 levels[i].Open[j] = new BuildNPC.PanelBuildings { Cost = (ushort)(20 + 20 * i + 10 * j), HideThisButton = buildButton.gameObject, ShowObjNPC = New("NPC" + i + "_" + j, ui, false) };
                 var upButton = Add<UpdateNPCButton>("Upgrade" + i + "_" + j, ui);
                 Set(upButton, ("_updateLvl", i), ("_updateId", j), ("_updateNPC", update));

@@ -148,7 +148,8 @@ public class PlayerNpcTests : EngineTest
         Add<SliderSingletonController>("_sliderObj", slider);
 
         var popup = Inspector.New("SkillUp");
-        var skills = Add<SkillsController>("_skills", new float[1], "_player", player, "_skillUpAnim", popup);
+        var skills = Add<SkillsController>("_skills", new float[1], "_player", player, "_skillUpAnim", popup,
+            "_skillUpText", Add<Text>(), "_soundLvlUp", Add<AudioSource>());
         var damage = Add<DamageText>("_texts", new[] { Add<Text>() }, "_player", player);
         var hp = Add<Slider>();
         var idle = Add<OreAttackIdle>("_sound", new[] { Add<AudioSource>() },

@@ -150,7 +150,9 @@ public class GameControllerEarth : MonoBehaviour
     }
 
     public void KillAllMob(){
-       
+        foreach (AiMobEvil3 _mob in GetComponentsInChildren<AiMobEvil3>())
+            Destroy(_mob.gameObject);
+        EnemyToMap = 0;
     }
 
     void StartCheckPlayer(){

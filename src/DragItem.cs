@@ -42,6 +42,7 @@ public class DragItem : MonoBehaviour, IEndDragHandler
     private static void MoveTo(Transform item, Transform slot)
     {
         item.SetParent(slot, false);
+        item.SetAsFirstSibling();
         item.localPosition = Vector3.zero;
     }
 

@@ -88,6 +88,8 @@ public class Inventory : MonoBehaviour
         textObj.AddComponent<Text>();
         textObj.transform.SetParent(itemObj.transform, false);
         itemObj.transform.SetParent(SlotContainer.transform.GetChild(slot), false);
+        // The item is the slot's first child, under the slot's own cover: the shop reads it as child 0.
+        itemObj.transform.SetAsFirstSibling();
     }
 
     /// <summary>

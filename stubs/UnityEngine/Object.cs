@@ -223,6 +223,12 @@ namespace UnityEngine
             }
         }
 
+        public void SetAsFirstSibling()
+        {
+            _parent?._children.Remove(this);
+            _parent?._children.Insert(0, this);
+        }
+
         public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];
         public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();

@@ -56,8 +56,8 @@ public class MinesShowUIController : MonoBehaviour
 
     public void AddMine(byte count = 1)
     {
-        // Each call adds one point whatever count is; count is only the number shown in the popup.
-        _scoresMines[numberMine]++;
+        // Adds count points, the number the popup shows.
+        _scoresMines[numberMine] += count;
         MobTextNumber((byte)count);
         // At the threshold the level rises and the score restarts from 0; any overshoot is
         // dropped.

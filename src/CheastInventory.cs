@@ -25,7 +25,13 @@ public class CheastInventory : MonoBehaviour
 
     private void Start()
     {
-      
+        // A missing save reads as an empty string and keeps the empty list.
+        string loadCheast = PlayerPrefs.GetString("SaveCheast");
+        if (loadCheast.Length != 0)
+        {
+            CheastSaveLoad = JsonConvert.DeserializeObject<List<byte>>(loadCheast);
+        }
+        LoadCheast();
     }
 
     

@@ -203,12 +203,11 @@ public class RewardAdd : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the day and hour are kept, in a fixed year and month, so a new month can make the saved
-    /// date seem later than now.
+    /// Now is kept to the hour, so the saved time and the 12-hour wait are whole hours.
     /// </summary>
     public void CheckDate()
     {
-        _cyrDate = new DateTime(2019, 1, DateTime.Now.Day, DateTime.Now.Hour, 0, 0);
+        _cyrDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, 0, 0);
 
 
         // The reward is ready once 12 hours have passed since the last saved time.

@@ -55,6 +55,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, List<Object>> Assets = new Dictionary<string, List<Object>>();
         internal static string ActiveScene = "";
         internal static bool InFrame;
+        private static string _pendingScene;
 
         /// <summary>Empties the scene, the assets, PlayerPrefs and the clock.</summary>
         public static void Reset()
@@ -69,6 +70,7 @@ namespace UnityEngine
             Monetization.Monetization.Available.Clear();
             CnControls.CnInputManager._axes.Clear();
             ActiveScene = "";
+            _pendingScene = null;
             Time.timeScale = 1;
             Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0;
             Time.frameCount = 0;
@@ -271,6 +273,12 @@ namespace UnityEngine
                 else o._destroyed = true;
             }
             StopCoroutines(c => c.Owner._destroyed);
+            if (_pendingScene != null)
+            {
+                string scene = _pendingScene;
+                _pendingScene = null;
+                LoadScene(scene);
+            }
         }
 
         private static void DestroyTree(GameObject g, bool detach)
@@ -282,8 +290,14 @@ namespace UnityEngine
             _objects.Remove(g);
         }
 
+        // Asked for during a frame, the scene loads at the frame's end, as Unity loads it next frame.
         internal static void LoadScene(string name)
         {
+            if (InFrame)
+            {
+                _pendingScene = name;
+                return;
+            }
             foreach (var g in SceneObjects().Where(g => g.transform.parent == null && !g._keepOnLoad).ToList())
                 DestroyTree(g, false);
             StopCoroutines(c => c.Owner._destroyed);

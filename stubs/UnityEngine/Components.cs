@@ -23,7 +23,6 @@ namespace UnityEngine
         private float _startedAt = float.NaN;
 
         public void Play() => _startedAt = Time.unscaledTime;
-        public void Stop() => _startedAt = float.NaN;
 
         /// <summary>True while the clip plays: from Play for the clip's length.</summary>
         public bool isPlaying => clip != null && Time.unscaledTime - _startedAt < clip.length;
@@ -36,7 +35,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => _parameters[name] = value;
         public void SetFloat(string name, float value) => _parameters[name] = value;
         public void SetTrigger(string name) => _parameters[name] = true;
-        public void ResetTrigger(string name) => _parameters[name] = false;
         public bool GetBool(string name) => _parameters.TryGetValue(name, out var v) && (bool)v;
         public float GetFloat(string name) => _parameters.TryGetValue(name, out var v) ? (float)v : 0;
     }

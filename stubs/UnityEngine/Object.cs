@@ -56,10 +56,7 @@ namespace UnityEngine
         internal readonly List<Component> _components = new List<Component>();
         internal bool _activeSelf = true, _keepOnLoad, _asset;
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; private set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -144,7 +141,6 @@ namespace UnityEngine
         public override string name { get => _gameObject.name; set => _gameObject.name = value; }
         public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => _gameObject.GetComponent(type);
         public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => _gameObject.GetComponentsInChildren<T>();
         public void SendMessage(string methodName, object value = null) => _gameObject.SendMessage(methodName, value);
@@ -154,7 +150,6 @@ namespace UnityEngine
     {
         [SerializeField] private bool m_Enabled = true;
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -171,7 +166,6 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName) => EngineHost.StopCoroutines(c => c.Owner == this && c.Name == methodName);
         public void StopCoroutine(Coroutine routine) => EngineHost.StopCoroutines(c => c == routine);
-        public void StopAllCoroutines() => EngineHost.StopCoroutines(c => c.Owner == this);
     }
 
     public class ScriptableObject : Object
@@ -197,8 +191,6 @@ namespace UnityEngine
             set => m_LocalPosition = _parent == null ? value : value - _parent.position;
         }
 
-        public Vector3 localEulerAngles { get => m_LocalEuler; set => m_LocalEuler = value; }
-
         public Vector3 eulerAngles
         {
             get => _parent == null ? m_LocalEuler : _parent.eulerAngles + m_LocalEuler;
@@ -206,7 +198,6 @@ namespace UnityEngine
         }
 
         public Quaternion rotation { get => Quaternion.Euler(eulerAngles); set => eulerAngles = value.eulerAngles; }
-        public Quaternion localRotation { get => Quaternion.Euler(m_LocalEuler); set => m_LocalEuler = value.eulerAngles; }
 
         public Transform parent { get => _parent; set => SetParent(value); }
 

@@ -9,7 +9,6 @@ using Object = UnityEngine.Object;
 
 public class ChestTests : EngineTest
 {
-    static void Load(string scene) { Scenes.AddAssets(); Scenes.Register(); Reload(scene); }
     static void Reload(string scene) { SceneManager.LoadScene(scene); EngineHost.RunFrames(1); }
 
     static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
@@ -27,7 +26,7 @@ public class ChestTests : EngineTest
     [Fact]
     public void GainedChestShowsThenJoinsTheSavedList()
     {
-        Load("Mine");
+        LoadScene("Mine");
         var add = Find<CheastAdd>();
         GameObject panel = Obj(add, "_cheastPanel"), prompt = Obj(add, "ClickCheast");
         var chest = (SpriteRenderer)Get(add, "_cheastAdd");
@@ -53,7 +52,7 @@ public class ChestTests : EngineTest
     [Fact]
     public void SavedChestsComeBackAtTheNextStart()
     {
-        Load("Village");
+        LoadScene("Village");
         Find<CheastInventory>().AddCheast(1);
         Find<CheastInventory>().AddCheast(1);
         Reload("Village");
@@ -66,7 +65,7 @@ public class ChestTests : EngineTest
     [Fact]
     public void OpeningAChestGivesItsRewardsAndRemovesIt()
     {
-        Load("Village");
+        LoadScene("Village");
         var chests = Find<CheastInventory>();
         var menu = Find<CheastMenu>();
         var info = (CheastInfo)Get(menu, "_cheastInfo");
@@ -106,7 +105,7 @@ public class ChestTests : EngineTest
     [Fact]
     public void WatchedAdGivesTheDamageBonusForItsCountdown()
     {
-        Load("Village");
+        LoadScene("Village");
         Reload("Mine");
         Assert.Single(Object.FindObjectsOfType(typeof(ADSInitialize)));
         var reward = Find<RewardAdd>();
@@ -148,7 +147,7 @@ public class ChestTests : EngineTest
     [Fact]
     public void DailyChestNeedsAnAdThenLocksForTwelveHours()
     {
-        Load("Village");
+        LoadScene("Village");
         var reward = Find<RewardAdd>();
         var info = (CheastInfo)Get(Find<CheastMenu>(), "_cheastInfo");
         Assert.True(reward.DailyRewardBool && Obj(reward, "Chest2Close").activeSelf);
@@ -166,7 +165,7 @@ public class ChestTests : EngineTest
     [Fact]
     public void NewChestIdFollowsTheLastAfterRemovals()
     {
-        Load("Village");
+        LoadScene("Village");
         var chests = Find<CheastInventory>();
         for (int i = 0; i < 3; i++) chests.AddCheast(1);
         chests.DelOneCheast(1);
@@ -188,7 +187,7 @@ public class ChestTests : EngineTest
     {
         var now = System.DateTime.Now;
         PlayerPrefs.SetString("Time", new System.DateTime(now.Year, now.Month, now.Day, now.Hour, 0, 0).AddHours(-hoursAgo).ToString());
-        Load("Village");
+        LoadScene("Village");
         var reward = Find<RewardAdd>();
         Assert.Equal((ready, ready), (reward.DailyRewardBool, Obj(reward, "Chest2Close").activeSelf));
     }

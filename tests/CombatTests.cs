@@ -12,10 +12,7 @@ public class CombatTests : EngineTest
 
     public CombatTests()
     {
-        Scenes.AddAssets();
-        Scenes.Register();
-        SceneManager.LoadScene("Mine");
-        EngineHost.RunFrames(1);
+        LoadScene("Mine");
         _player = GameObject.Find("Player");
         _attack = _player.GetComponent<PlayerAttack>();
     }

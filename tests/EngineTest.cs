@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The engine's state is static: tests run one at a time.
@@ -14,6 +15,15 @@ public abstract class EngineTest
         EngineHost.Reset();
         GameControllerStatic.CurLevel = 0;
         UnityEngine.Random.InitState(1);
+    }
+
+    /// <summary>Loads one of the example's scenes, as the program does, and runs its first frames.</summary>
+    protected static void LoadScene(string scene, int frames = 1)
+    {
+        Scenes.AddAssets();
+        Scenes.Register();
+        SceneManager.LoadScene(scene);
+        EngineHost.RunFrames(frames);
     }
 
     protected static object Get(object target, string field) =>

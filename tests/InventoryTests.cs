@@ -9,9 +9,7 @@ public class InventoryTests : EngineTest
 {
     public InventoryTests()
     {
-        Scenes.AddAssets();
-        Scenes.Register();
-        Village();
+        LoadScene("Village");
     }
 
     private static void Village()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -8,10 +7,7 @@ public class MiningTests : EngineTest
 {
     private static GameObject LoadMine()
     {
-        Scenes.AddAssets();
-        Scenes.Register();
-        SceneManager.LoadScene("Mine");
-        EngineHost.RunFrames(1);
+        LoadScene("Mine");
         return GameObject.FindGameObjectWithTag("Player");
     }
 

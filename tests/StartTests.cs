@@ -1,19 +1,11 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
 public class StartTests : EngineTest
 {
-    private static void Load(string scene)
-    {
-        Scenes.AddAssets();
-        Scenes.Register();
-        SceneManager.LoadScene(scene);
-    }
-
     private static string Slots(Inventory inv) => string.Join(" ", Enumerable.Range(0, inv.SlotContainer.transform.childCount).Select(i =>
     {
         var item = inv.SlotContainer.transform.GetChild(i).gameObject.GetComponentInChildren<ItemOnObject>(true);
@@ -29,7 +21,7 @@ public class StartTests : EngineTest
             ("UpdateNPC0_0", 1), ("VillageQuest", 1), ("AllOre0", 5), ("AllOre1", 2) })
             PlayerPrefs.SetInt(key, value);
         PlayerPrefs.SetFloat("Skills2", 1.5f);
-        Load("Village");
+        LoadScene("Village", 0);
         // Two more mine panels: with one mine opened, panels past index 3 hide.
         var mines = Object.FindObjectOfType<MinesShowController>();
         mines._minePanelMine = mines._minePanelMine.Concat(new[] { Inspector.Add<MinePanelMine>("P3"), Inspector.Add<MinePanelMine>("P4") }).ToArray();
@@ -66,7 +58,7 @@ public class StartTests : EngineTest
     [Fact]
     public void MineStartBuildsTheMap()
     {
-        Load("Mine");
+        LoadScene("Mine", 0);
         var loader = Object.FindObjectOfType<LoadMaterialThisLvl>();
         var kept = new Material { name = "kept" };
         loader.MaterialDB[1] = kept;
@@ -102,7 +94,7 @@ public class StartTests : EngineTest
     [Fact]
     public void MapGenerationReactivatesAndRollsOnceMobRollsAtEveryStart()
     {
-        Load("Mine");
+        LoadScene("Mine", 0);
         var db = Get(Object.FindObjectOfType<MapGenerationStart>(), "_minesLevelDB");
         var once = MapWithBlocks<MapGeneration>(db);
         var every = MapWithBlocks<MapGenerationMob>(db);

@@ -11,9 +11,7 @@ public class VillageTests : EngineTest
     {
         PlayerPrefs.SetInt("Money", money);
         PlayerPrefs.SetInt("LevelVillage", level);
-        Scenes.AddAssets(); Scenes.Register();
-        SceneManager.LoadScene("Village");
-        EngineHost.RunFrames(1);
+        LoadScene("Village");
     }
 
     static T Find<T>() where T : Object => Object.FindObjectOfType<T>();

@@ -112,11 +112,11 @@ namespace UnityEngine
             {
                 var live = SceneObjects().ToList();
                 foreach (var g in live) if (Live(g)) AwakeTree(g);
-                ForEachBehaviour(live, b => !b._started, b => { b._started = true; Call(b, "Start", null, false); });
-                ForEachBehaviour(live, b => b._started, b => Call(b, "Update", null, false));
+                ForEachBehaviour(live, b => !b._started, b => { b._started = true; Call(b, "Start", null); });
+                ForEachBehaviour(live, b => b._started, b => Call(b, "Update", null));
                 foreach (var c in _coroutines.ToList())
                     if (!c.Done && c.YieldFrame < Time.frameCount && c.Ready()) Advance(c);
-                ForEachBehaviour(live, b => b._started, b => Call(b, "LateUpdate", null, false));
+                ForEachBehaviour(live, b => b._started, b => Call(b, "LateUpdate", null));
                 foreach (var body in live.Where(Live).SelectMany(g => g.GetComponents<Rigidbody>()))
                     body.transform.position += body.velocity * Time.deltaTime;
             }
@@ -153,7 +153,7 @@ namespace UnityEngine
                 if (!b._awoken)
                 {
                     b._awoken = true;
-                    Call(b, "Awake", null, false);
+                    Call(b, "Awake", null);
                 }
             foreach (Transform child in g.transform) AwakeTree(child.gameObject);
         }
@@ -168,9 +168,9 @@ namespace UnityEngine
         }
 
         // Calls a message method; one returning IEnumerator runs as a coroutine, as in Unity.
-        internal static void Call(MonoBehaviour b, string name, object value, bool withValue = true)
+        internal static void Call(MonoBehaviour b, string name, object value)
         {
-            MethodInfo m = withValue && value != null ? FindMethod(b.GetType(), name, 1) : null;
+            MethodInfo m = value != null ? FindMethod(b.GetType(), name, 1) : null;
             object[] args = m != null ? new[] { value } : null;
             m ??= FindMethod(b.GetType(), name, 0);
             if (m == null) return;

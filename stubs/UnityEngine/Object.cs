@@ -94,7 +94,7 @@ namespace UnityEngine
                 if (GetComponent(r.m_Type) == null) AddComponent(r.m_Type);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
-            if (EngineHost.InFrame && activeInHierarchy) EngineHost.AwakeTree(this);
+            if (EngineHost.InFrame) EngineHost.AwakeTree(this);
             return c;
         }
 

@@ -6,8 +6,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// Plays the engine's host: loads the scene named by the first argument (Village or Mine), runs a
-/// few seconds of frames and prints what the scene shows.
+/// Plays the engine's host: loads the scene named by the first argument (Village, Mine or World0),
+/// runs a few seconds of frames and prints what the scene shows.
 /// </summary>
 public static class Program
 {
@@ -20,10 +20,13 @@ public static class Program
         EngineHost.RunSeconds(3);
         Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
         Console.WriteLine("Gold: " + Shown("MoneyText"));
-        if (scene == "Mine")
+        if (scene != "Village")
         {
-            foreach (var ore in Object.FindObjectOfType<MapGenerationStart>().GetComponentsInChildren<Ore>())
+            foreach (var ore in GameObject.Find("Map").GetComponentsInChildren<Ore>())
                 Console.WriteLine(ore.name + ": ore " + ore._idOreLoot + " (" + ore.GetComponent<MeshRenderer>().material + ")");
+            foreach (var area in Object.FindObjectsOfType(typeof(GameControllerEarth)))
+                Console.WriteLine(area.name + " spawned: " + (((Component)area).transform.childCount == 0 ? "nothing"
+                    : string.Join(", ", ((Component)area).transform.Cast<Transform>().Select(t => t.name))));
             Console.WriteLine("Player at " + GameObject.FindGameObjectWithTag("Player").transform.position);
         }
         else

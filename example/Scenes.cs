@@ -4,20 +4,27 @@ using UnityEngine.UI;
 using static Inspector;
 
 /// <summary>
-/// The scenes' objects, as the editor would lay them out, with small made-up data: the Village
-/// and the Mine share the player, its interface and the loaders.
+/// The scenes' objects, as the editor would lay them out, with small made-up data: the Village,
+/// the Mine and World0 share the player, its interface and the loaders; the Mine and World0 share
+/// the level.
 /// </summary>
 public static class Scenes
 {
     public static readonly string[] OreNames = { "Copper ore", "Iron ore", "Silver ore", "Gold ore", "Ruby" };
+    public static readonly string[] NpcNames = { "Smith", "Healer", "Miner", "Trader" };
+    private static GameObject _chestSignal;
 
     public static void Register()
     {
         EngineHost.RegisterScene("Village", Village);
         EngineHost.RegisterScene("Mine", Mine);
+        EngineHost.RegisterScene("World0", World0);
     }
 
-    /// <summary>The assets that Resources serves: items, ore materials, the floor sprite.</summary>
+    /// <summary>
+    /// The assets that Resources serves: items, ore materials, each level's floor, the dungeon's
+    /// button and the NPCs' skins (blank sprites named as the frames they replace).
+    /// </summary>
     public static void AddAssets()
     {
         var items = ScriptableObject.CreateInstance<ItemDataBaseList>();
@@ -28,7 +35,15 @@ public static class Scenes
         }
         items.itemList.Add(new Item { itemID = 33, itemName = "Herb", itemDesc = "A healing herb", maxStack = 99 });
         EngineHost.AddResource("ItemDatabase", items);
-        EngineHost.AddResource("Floor/0", new Sprite { name = "Stone floor" });
+        string[] floors = { "Stone floor", "Sand floor", "Lava floor" };
+        for (int level = 0; level < floors.Length; level++) EngineHost.AddResource("Floor/" + level, new Sprite { name = floors[level] });
+        var teleport = Add<BottonTeleportDung>("ButtonOpenDungeon");
+        teleport._button = Add<Button>("_button", teleport.transform).gameObject;
+        teleport._button.SetActive(false);
+        EngineHost.AddResource("Dungeons/ButtonOpenDungeon", teleport.gameObject);
+        foreach (string npc in NpcNames)
+            foreach (string skin in new[] { "1", "2" })
+                foreach (string frame in new[] { "idle0", "idle1" }) EngineHost.AddResource("Npc/" + npc + skin, new Sprite { name = frame });
     }
 
     public static void Village()
@@ -37,28 +52,31 @@ public static class Scenes
         var hide = Add<TownHideObj>("TownHideObj", ui);
         Set(hide, "_hideObj", new[] { New("MineOnlyButton", ui) });
         var worlds = Add<WordsOpenController>("Worlds", ui);
-        Set(worlds, "OpenWorldLvl0Obj", new[] { New("Map00", ui, false), New("Map01", ui, false) });
+        Set(worlds, "OpenWorldLvl0Obj", new[] { New("Map00", ui), New("Map01", ui, false) });
 
-        // Three mines, each opened by the level of the one before.
+        // Three mines, each opened by the level of the one before; the first is open, the second
+        // unlocked.
         var teleport = Add<ButtonManagerTown>("ButtonManagerTown", ui);
         var panels = new MinePanelMine[3];
         for (int i = 2; i >= 0; i--)
         {
             panels[i] = Add<MinePanelMine>("MinePanel" + i, ui);
             Set(panels[i], ("_idItem", (byte)i), ("_openMineLocation", (byte)i), ("_IDNeedTypeOre", (byte)(i == 0 ? 0 : i - 1)),
-                ("_loced", i == 0), ("_imageLock", New("Lock", panels[i].transform, i > 0)), ("_button", New("Open", panels[i].transform, i == 0)),
-                ("_openMine", New("Opened", panels[i].transform, false)), ("NextLevel", i < 2 ? panels[i + 1] : null),
+                ("_loced", i < 2), ("_open", i == 0), ("_imageLock", New("Lock", panels[i].transform, i == 2)),
+                ("_button", New("Open", panels[i].transform, i == 1)), ("_openMine", New("Opened", panels[i].transform, i == 0)), ("NextLevel", i < 2 ? panels[i + 1] : null),
                 ("_needoreText", Add<Text>("Need", panels[i].transform)), ("_sound", Sound(ui)), ("_buttonManagerTown", teleport));
         }
         var mines = Set(Add<MinesShowController>("MinesShow", ui), "_minePanelMine", panels);
 
-        // The village: two levels of two buildings, each with an NPC to upgrade.
+        // The village: two levels of two buildings, each with an NPC to talk to and upgrade.
         var level = Add<LoadLevelBuildVillage>("VillageLevel", ui);
         var build = Add<BuildNPC>("BuildNPC", ui);
         var update = Add<UpdateNPC>("UpdateNPC", ui);
         var rooms = new LoadLevelBuildVillage.OpenLevelRoom[2];
         var levels = new BuildNPC.PanelLevelBuild[2];
         var npcs = new UpdateNPC.NPC[2];
+        var talk = Add<NPCController>("NPCController", ui);
+        var dialogs = new GameObject[4];
         for (byte i = 0; i < 2; i++)
         {
             rooms[i] = new LoadLevelBuildVillage.OpenLevelRoom { HideObj = New("RoomClosed" + i, ui), ShowObj = New("Room" + i, ui, false) };
@@ -69,13 +87,15 @@ public static class Scenes
                 var buildButton = Add<UpdateBuildButton>("Build" + i + "_" + j, ui);
                 Set(buildButton, ("_updateLvl", i), ("_updateId", j), ("_buildNPC", build));
                 buildButton.gameObject.SetActive(false);
-                levels[i].Open[j] = new BuildNPC.PanelBuildings { Cost = (ushort)(20 + 20 * i + 10 * j), HideThisButton = buildButton.gameObject, ShowObjNPC = New("NPC" + i + "_" + j, ui, false) };
+                dialogs[i * 2 + j] = New("Dialog" + (i * 2 + j), ui, false);
+                levels[i].Open[j] = new BuildNPC.PanelBuildings { Cost = (ushort)(20 + 20 * i + 10 * j), HideThisButton = buildButton.gameObject, ShowObjNPC = VillageNpc(i, j, talk, ui) };
                 var upButton = Add<UpdateNPCButton>("Upgrade" + i + "_" + j, ui);
                 Set(upButton, ("_updateLvl", i), ("_updateId", j), ("_updateNPC", update));
                 upButton.gameObject.SetActive(false);
                 npcs[i].LevelNPC[j] = new UpdateNPC.NPCLevel { ButtonObjNPC = upButton.gameObject, TextCostBotton = Add<Text>("Cost", upButton.transform), Cost = 15, MaxLevel = 3 };
             }
         }
+        Set(talk, "_panelsNPC", dialogs);
         Set(level, ("_buildNPC", build), ("_levelsOpenRoom", rooms), ("_levelSlider", Add<Slider>("LevelSlider", ui)),
             ("_levelSliderSetGold", Add<Slider>("GoldSlider", ui)), ("_textSetGold", Add<Text>("SetGoldText", ui)),
             ("_textPlayerGold", Add<Text>("PlayerGoldText", ui)), ("_levelText", Add<Text>("LevelText", ui)), ("_sound", Sound(ui)));
@@ -86,8 +106,8 @@ public static class Scenes
         var questTypes = Add<QuestTypeVillage>("VillageQuests", ui);
         questTypes.Quest = new[]
         {
-            new QuestTypeVillage.Quests { NeedID = 1, NeedCount = 5, RevardGoldCount = 30 },
-            new QuestTypeVillage.Quests { NeedID = 2, NeedCount = 3, RevardGoldCount = 60 },
+            new QuestTypeVillage.Quests { NeedID = 1, NeedCount = 5, RevardGoldCount = 30, ImageNeedLoot = new Sprite { name = OreNames[0] } },
+            new QuestTypeVillage.Quests { NeedID = 2, NeedCount = 3, RevardGoldCount = 60, ImageNeedLoot = new Sprite { name = OreNames[1] } },
         };
         var quest = Add<QuestManagerVillage>("QuestManagerVillage", ui);
         Set(quest, ("_quests", questTypes), ("_infoMessageQuest", Object.FindObjectOfType<InfoMessageQuest>()),
@@ -121,14 +141,68 @@ public static class Scenes
 
     public static void Mine()
     {
-        GameObject canvas = Common();
-        Transform ui = canvas.transform;
+        Transform ui = Common().transform;
+        Transform spawn = New("PlayerResp").transform;
+        spawn.position = new Vector3(2, 0, -1);
+        Set(Level<MapGenerationStart>(ui), "PlayerResp", spawn);
+
+        // A pit, a pickup, decorations, the rooms and a signpost that faces the camera.
+        Add<PlayerDie>("Pit").gameObject.AddComponent<BoxCollider>().transform.position = new Vector3(-4, 0, 6);
+        Pickup("Pickup", 5).transform.position = new Vector3(6, 0, -2);
+        Set(Add<RespRandomObjToMap>("Decorations"), "_sprites", new[] { new Sprite { name = "Rock" }, new Sprite { name = "Bones" }, new Sprite { name = "Mushroom" } });
+        for (int i = 0; i < 2; i++)
+        {
+            var spot = Add<BoxCollider>("DecorationSpot" + i);
+            spot.transform.position = new Vector3(-6 + 14 * i, 0, 8);
+            spot.size = new Vector3(4, 1, 4);
+            Set(spot.gameObject.AddComponent<RespRandomObjMap>(), ("_collider", spot), ("_Sprite", Add<SpriteRenderer>("Decoration", spot.transform)));
+        }
+        Add<RoomManager>("RoomManager");
+        Set(Add<RespRoomSingleton>("RoomPrefabs"), "PrefabsRoom", new[] { EngineHost.MakePrefab(New("Cave")), EngineHost.MakePrefab(New("Hall")) });
+        var room = Add<RoomParent>("Room");
+        (room.X, room.Y, room.Width, room.Height) = (1, 1, 10, 10);
+        Add<SeePlayer>("Signpost").gameObject.AddComponent<SpriteRenderer>();
+
+        var chest = Add<CheastAdd>("CheastAdd", ui);
+        var gained = Add<SpriteRenderer>("ChestAdd", ui);
+        gained.gameObject.SetActive(false);
+        Set(chest, ("_cheastPanel", New("ChestAddPanel", ui, false)), ("_cheastAdd", gained),
+            ("ClickCheast", New("ClickChest", ui, false)), ("CheastInventory", Object.FindObjectOfType<CheastInventory>()),
+            ("_gameController", Object.FindObjectOfType<GameController>()), ("_signalCheas", _chestSignal));
+    }
+
+    public static void World0()
+    {
+        Transform ui = Common().transform;
+        Level<MapGenerationMob>(ui);
+
+        // The world quest: bring what the mine gives for gold and reputation in mine 1.
+        var quests = Add<QuestTupe>("WorldQuests", ui);
+        quests.RevardReputationID = 1;
+        quests.Quest = new[]
+        {
+            new QuestTupe.Quests { NeedID = 33, NeedCount = 3, RevardGoldCount = 20, RevardReputation = 5, ImageNeedLoot = new Sprite { name = "Herb" }, ImageMoob = new Sprite { name = "Slime" } },
+            new QuestTupe.Quests { NeedID = 5, NeedCount = 2, RevardGoldCount = 50, RevardReputation = 10, ImageNeedLoot = new Sprite { name = OreNames[4] }, ImageMoob = new Sprite { name = "Golem" } },
+        };
+        var manager = Add<QuestManager>("QuestManager", ui);
+        Set(manager, ("_infoMessageQuest", Object.FindObjectOfType<InfoMessageQuest>()), ("_quests", quests),
+            ("_imageNeedLoot", Add<Image>("WorldQuestImage", ui)), ("_imageMoob", Add<Image>("WorldQuestMob", ui)),
+            ("_needLoot", Add<Text>("WorldQuestNeed", ui)), ("_QuestName", Add<Text>("WorldQuestName", ui)), ("_objButton", New("WorldQuestButton", ui)));
+        Set(Add<Word0Controller>("Word0Controller", ui), ("Button", New("QuestNPCButton", ui)), ("_panelQuest", New("QuestPanel", ui, false)), ("_questManager", manager));
+    }
+
+    // The level of GameControllerStatic.CurLevel: every level's data, its loaders, the loot pool and
+    // the ore effects, and its root (tagged IM) with the map and two areas, which a dungeon's warp
+    // replaces with a copy of the same root whose map is a MapGeneration.
+    private static T Level<T>(Transform ui) where T : MonoBehaviour
+    {
         var db = ScriptableObject.CreateInstance<MinesLevelDB>();
+        var all = new RangeResp { Min = 0, Max = 100 };
         db.MinesOre = new[]
         {
             new Levels
             {
-                _rangeResp = new RangeResp { Min = 0, Max = 100 },
+                _rangeResp = all,
                 Ores = new[]
                 {
                     new OreResp { OreID = new byte[] { 1 }, _rangeResp = new RangeResp { Min = 0, Max = 49 } },
@@ -136,25 +210,44 @@ public static class Scenes
                     new OreResp { OreID = new byte[] { 3, 4 }, _rangeResp = new RangeResp { Min = 80, Max = 99 } },
                 },
             },
+            new Levels
+            {
+                _rangeResp = all,
+                Ores = new[]
+                {
+                    new OreResp { OreID = new byte[] { 2 }, _rangeResp = new RangeResp { Min = 0, Max = 59 } },
+                    new OreResp { OreID = new byte[] { 3 }, _rangeResp = new RangeResp { Min = 60, Max = 99 } },
+                },
+            },
+            new Levels
+            {
+                _rangeResp = all,
+                Ores = new[]
+                {
+                    new OreResp { OreID = new byte[] { 4 }, _rangeResp = new RangeResp { Min = 0, Max = 69 } },
+                    new OreResp { OreID = new byte[] { 3, 5 }, _rangeResp = new RangeResp { Min = 70, Max = 99 } },
+                },
+            },
         };
         var materials = Add<LoadMaterialThisLvl>("LoadMaterialThisLvl", ui);
         Set(materials, ("MaterialDB", new Material[20]), ("_minesLevelDB", db));
 
-        // What the mine's areas spawn: a slime from mine level 0, a herb, a boss from level 1.
-        var spawns = Add<MobsRespLevels>("MobsRespLevels", ui);
-        Set(spawns, "_levels", new[]
+        // What the areas spawn, the same in every level: a slime, a herb and a crystal, a chest, a
+        // dungeon to level 2, and a boss from mine level 1.
+        var spawn = new MobsRespLevels.RespLevel
         {
-            new MobsRespLevels.RespLevel
+            Objs = new[]
             {
-                Objs = new[]
-                {
-                    new MobsRespLevels.RespObj { Prefab = Mob("Slime", 20), Type = MobsRespLevels.RespType.Mob },
-                    new MobsRespLevels.RespObj { Prefab = Herb(), Type = MobsRespLevels.RespType.Herb },
-                    new MobsRespLevels.RespObj { Prefab = Mob("Golem", 80), Type = MobsRespLevels.RespType.Boss, NeedLevel = 1 },
-                },
+                new MobsRespLevels.RespObj { Prefab = Mob("Slime", 20), Type = MobsRespLevels.RespType.Mob },
+                new MobsRespLevels.RespObj { Prefab = Node("Herb", "Herbs", 33, 3), Type = MobsRespLevels.RespType.Herb },
+                new MobsRespLevels.RespObj { Prefab = Node("Crystal", "Crystals", 5, 1), Type = MobsRespLevels.RespType.Herb },
+                new MobsRespLevels.RespObj { Prefab = EngineHost.MakePrefab(New("Chest")), Type = MobsRespLevels.RespType.Rare },
+                new MobsRespLevels.RespObj { Prefab = Dungeon(2), Type = MobsRespLevels.RespType.Dungeon },
+                new MobsRespLevels.RespObj { Prefab = Mob("Golem", 80), Type = MobsRespLevels.RespType.Boss, NeedLevel = 1 },
             },
-        });
-        Set(Add<LoadMine>("LoadMine", ui), ("_loadMaterialThisLvl", materials), ("_mobsRespLevels", spawns));
+        };
+        var spawns = Add<MobsRespLevels>("MobsRespLevels", ui);
+        Set(spawns, "_levels", new[] { spawn, spawn, spawn });
 
         // The loot pool and the ore effects.
         Transform pool = New("LootPool").transform;
@@ -173,30 +266,45 @@ public static class Scenes
             ("_positionBreakingOre", breaking.transform), ("_soundDelOre", Sound(ui)), ("_oreLoot", loot), ("_loadMaterialThisLvl", materials),
             ("MinesShowUIController", Object.FindObjectOfType<MinesShowUIController>()));
 
-        // The map: six ore blocks, the floor and the spawn point.
-        var map = Add<MapGenerationStart>("Map");
-        map.tag = "IM";
+        // The root: its loader, six ore blocks (each with the child a swing hits), the floor and
+        // two areas.
         var light = new Material { name = "Light" };
-        for (int i = 0; i < 6; i++)
+        GameObject Root<TMap>() where TMap : MonoBehaviour
         {
-            var block = Add<Ore>("Ore" + i, map.transform);
-            block.tag = "Ore";
-            block.transform.localPosition = new Vector3(i % 3 * 2, 0, i / 3 * 2 + 2);
-            block.gameObject.AddComponent<MeshRenderer>();
-            block.gameObject.AddComponent<BoxCollider>();
-            Set(block, "_lightMaterial", light);
+            GameObject root = New("Level");
+            root.tag = "IM";
+            Set(Add<LoadMine>("LoadMine", root.transform), ("_loadMaterialThisLvl", materials), ("_mobsRespLevels", spawns));
+            var map = Add<TMap>("Map", root.transform);
+            for (int i = 0; i < 6; i++)
+            {
+                var block = Add<Ore>("Ore" + i, map.transform);
+                block.tag = "Ore";
+                block.transform.localPosition = new Vector3(i % 3 * 2, 0, i / 3 * 2 + 2);
+                block.gameObject.AddComponent<MeshRenderer>();
+                block.gameObject.AddComponent<BoxCollider>();
+                Set(block, "_lightMaterial", light);
+                Add<BoxCollider>("Hit", block.transform).tag = "OCollision";
+            }
+            Set(map, ("_minesLevelDB", db), ("_flotImage", Add<SpriteRenderer>("Floor", root.transform)));
+            for (int i = 0; i < 2; i++)
+            {
+                var area = Add<GameControllerEarth>("Area" + i, root.transform);
+                area.transform.position = new Vector3(i == 0 ? 10 : -10, 0, 2);
+                area.gameObject.AddComponent<SpriteRenderer>();
+                area.Resp = area.gameObject.AddComponent<BoxCollider>();
+                ((BoxCollider)area.Resp).size = new Vector3(8, 1, 8);
+                area.timeResp = 1.5f;
+            }
+            return root;
         }
-        Transform spawn = New("PlayerResp").transform;
-        spawn.position = new Vector3(2, 0, -1);
-        Set(map, ("_minesLevelDB", db), ("_flotImage", Add<SpriteRenderer>("Floor")), ("PlayerResp", spawn));
-
-        var chest = Add<CheastAdd>("CheastAdd", ui);
-        Set(chest, ("_cheastPanel", New("ChestAddPanel", ui, false)), ("_cheastAdd", Add<SpriteRenderer>("ChestAdd", ui)),
-            ("ClickCheast", New("ClickChest", ui, false)), ("CheastInventory", Object.FindObjectOfType<CheastInventory>()),
-            ("_gameController", Object.FindObjectOfType<GameController>()), ("_signalCheas", New("ChestSignal2", ui, false)));
+        T scene = Root<T>().GetComponentInChildren<T>();
+        var restart = Object.FindObjectOfType<RestartLevelController>();
+        restart.NewGame = EngineHost.MakePrefab(Root<MapGeneration>());
+        restart.RespMap = New("RespMap");
+        return scene;
     }
 
-    // The player, its interface and the loaders that both scenes have.
+    // The player, its interface, the loaders and the music that every scene has.
     private static GameObject Common()
     {
         GameObject camera = New("Main Camera");
@@ -225,7 +333,11 @@ public static class Scenes
         var damageText = Add<DamageText>("DamageText", ui);
         GameObject clickButton = New("ClickButton", ui, false);
         Slider mobSlider = Add<Slider>("MobSlider", ui), oreSlider = Add<Slider>("OreSlider", ui);
-        Set(move, ("anim", anim), ("myRigitbody", body), ("AttackPlayer", player.transform));
+        Set(move, ("anim", anim), ("myRigitbody", body), ("AttackPlayer", player.transform),
+            ("distanceBullet", EngineHost.MakePrefab(New("Bullet")).transform), ("attackTime", 0.5f));
+        var weapon = Add<Weapon1>("Weapon", player.transform);
+        weapon.gameObject.AddComponent<BoxCollider>();
+        Set(weapon, "_attackIdle", idle);
         Set(health, "_playerHPSlider", Add<Slider>("HPSlider", ui));
         Set(touch, ("_oreAttack", oreAttack), ("_weapon", idle), ("_clickUIObj", clickButton), ("_maleAttack", melee), ("_attackMode", mode));
         Set(oreAttack, ("_cameraUpDown", cameraUp), ("_animator", anim), ("_playerMoveController2", move), ("_attackIdle", idle));
@@ -313,9 +425,10 @@ public static class Scenes
         New("Ads").AddComponent<ADSInitialize>();
         var reward = Add<RewardAdd>("RewardAdd", ui);
         var chestPanel = New("CheastPanel", ui, false);
+        _chestSignal = New("ChestSignal", ui, false);
         Set(reward, ("_sound", Sound(ui)), ("_cheastMenu", menu), ("_infoMessage", info), ("TimeA", Add<Text>("BonusTime", ui)),
             ("ShestOpen", New("ChestOpen", ui, false)), ("ShestClose", New("ChestClose", ui)), ("_buttonObj", Add<Button>("BonusButton", ui)),
-            ("CheastSignal", New("ChestSignal", ui, false)), ("CheastPanel", chestPanel), ("_imageDamage", New("DamageImage", ui, false)),
+            ("CheastSignal", _chestSignal), ("CheastPanel", chestPanel), ("_imageDamage", New("DamageImage", ui, false)),
             ("_imagePresent", New("PresentImage", ui)), ("_oreAttackIdle", idle), ("Chest2Open", New("DailyOpen", ui, false)),
             ("Chest2Close", New("DailyClose", ui)));
 
@@ -324,6 +437,10 @@ public static class Scenes
             ("_playerInventoryInfo", MakeInventory("InventoryInfo", ui, 1)), ("_playerInventoryUse", MakeInventory("InventoryUse", ui, 1)),
             ("_moneyController", money), ("_minesShowUIController", mines), ("_skillsController", skills),
             ("_josticBugFix", New("JoystickFix", ui, false)), ("_textBetaTest", Add<Text>("BetaText", ui)));
+
+        // Two blank two-second clips.
+        Set(Add<AudioSource>("Music").gameObject.AddComponent<MusicManager>(), "_musicManager",
+            new[] { AudioClip.Create("Theme", 88200, 1, 44100, false), AudioClip.Create("Echoes", 88200, 1, 44100, false) });
         return canvas;
     }
 
@@ -345,26 +462,63 @@ public static class Scenes
 
     public static AudioSource Sound(Transform parent) => Add<AudioSource>("Sound", parent);
 
-    // A mob prefab: it wanders, chases, hits and drops a herb now and then.
+    // A mob prefab: it wanders, chases, hits and drops a herb, copper or a ruby now and then.
     private static GameObject Mob(string name, int health)
     {
         GameObject mob = EngineHost.MakePrefab(New(name));
         mob.tag = "Monster";
         mob.AddComponent<BoxCollider>();
         var ai = mob.AddComponent<AiMobEvil3>();
-        Set(ai, ("_animEnemy", mob.AddComponent<Animator>()), ("_rigidbodyEnemy", mob.AddComponent<Rigidbody>()),
+        var anim = mob.AddComponent<Animator>();
+        Set(ai, ("_animEnemy", anim), ("_rigidbodyEnemy", mob.AddComponent<Rigidbody>()),
             ("_spriteEnemy", mob.AddComponent<SpriteRenderer>()), ("canMove", true), ("moveSpeed", 1f), ("walkTime", 2f), ("waitTime", 1f));
+        Set(mob.AddComponent<MobAnimWalkHide>(), "anim", anim);
         var enemy = mob.AddComponent<EnemyHealthManager>();
-        Set(enemy, ("MaxHealth", health), ("_addDungeonScore", (byte)2));
+        Set(enemy, ("MaxHealth", health), ("_addDungeonScore", (byte)2), ("Loot1", Drop("HerbDrop", 33)), ("RateLoot1", (ushort)3000),
+            ("Loot2", Drop("CopperDrop", 1)), ("RateLoot2", (ushort)6000), ("Loot3", Drop("RubyDrop", 5)), ("RateLoot3", (ushort)300));
         return mob;
     }
 
-    private static GameObject Herb()
+    // A herb or a crystal: three hits give one item and raise a skill.
+    private static GameObject Node(string name, string tag, byte item, byte skill)
     {
-        GameObject herb = EngineHost.MakePrefab(New("Herb"));
-        herb.tag = "Herbs";
-        herb.AddComponent<BoxCollider>();
-        Set(herb.AddComponent<AlchemyHealth>(), ("_maxHealth", (byte)3), ("_idLoot", (byte)33), ("_addDungeonScore", (byte)1), ("_addSkills", (byte)3));
-        return herb;
+        GameObject node = EngineHost.MakePrefab(New(name));
+        node.tag = tag;
+        node.AddComponent<BoxCollider>();
+        Set(node.AddComponent<AlchemyHealth>(), ("_maxHealth", (byte)3), ("_idLoot", item), ("_addDungeonScore", (byte)1), ("_addSkills", skill));
+        return node;
+    }
+
+    // A dungeon's entrance: its trigger shows the button that warps to the level.
+    private static GameObject Dungeon(byte level)
+    {
+        GameObject dungeon = EngineHost.MakePrefab(New("Dungeon"));
+        dungeon.AddComponent<BoxCollider>();
+        Set(dungeon.AddComponent<DungeonsTouch>(), "_IDDung", level);
+        return dungeon;
+    }
+
+    // A pickup: the player's touch gives one item.
+    private static GameObject Pickup(string name, byte item)
+    {
+        var pickup = Add<GiveItem>(name);
+        pickup._itemID = item;
+        pickup.gameObject.AddComponent<BoxCollider>();
+        return pickup.gameObject;
+    }
+
+    private static GameObject Drop(string name, byte item) => EngineHost.MakePrefab(Pickup(name, item));
+
+    // A villager: hidden until built, its zone opens its dialog and talk button; it wears its skin.
+    private static GameObject VillageNpc(int level, int index, NPCController talk, Transform ui)
+    {
+        GameObject npc = New("NPC" + level + "_" + index, ui, false);
+        npc.AddComponent<BoxCollider>();
+        var touch = npc.AddComponent<NPCTouch>();
+        (touch._nPCController, touch._idNpc) = (talk, (byte)(level * 2 + index));
+        npc.AddComponent<NPCOpenButton>()._openButton = New("Talk" + touch._idNpc, ui, false);
+        npc.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "idle0" };
+        npc.AddComponent<Npc>().Name = NpcNames[touch._idNpc];
+        return npc;
     }
 }

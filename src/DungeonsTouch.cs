@@ -42,11 +42,12 @@ public class DungeonsTouch : MonoBehaviour
     }
 
     /// <summary>
-    /// Clicking hides the button until the player enters the trigger again.
+    /// Clicking hides the button and warps to this dungeon's level.
     /// </summary>
     public void OpenTeleportButton()
     {
         _chestTouchPanel._button.SetActive(false);
+        GameController.Instance.DiePlayerController.WarpDungeon(_IDDung);
     }
 
 }

@@ -7,15 +7,10 @@ public class SkillsTests : EngineTest
     [Fact]
     public void UseSkillRaisesSavesLoadsAndShowsIt()
     {
-        var skills = Inspector.Add<SkillsController>("Skills");
-        var texts = new[] { Inspector.Add<Text>("T0"), Inspector.Add<Text>("T1") };
-        var upText = Inspector.Add<Text>("Up");
-        var anim = Inspector.New("SkillUp", null, false);
-        Inspector.Set(skills, "_skills", new float[2]);
-        Inspector.Set(skills, "_skillText", texts);
-        Inspector.Set(skills, "_skillUpText", upText);
-        Inspector.Set(skills, "_skillUpAnim", anim);
-        Inspector.Set(skills, "_soundLvlUp", Inspector.Add<AudioSource>("Sound"));
+        LoadScene("Mine");
+        var skills = SkillsController.Instance;
+        var anim = (GameObject)Get(skills, "_skillUpAnim");
+        string Shown(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
         // One chance in 20 at level 0: only the roll that hits raises the skill.
         int tries = 0;
@@ -25,14 +20,13 @@ public class SkillsTests : EngineTest
             skills.UseSkill(1);
         }
         Assert.Equal(0.1f, skills._skills[1]);
-        Assert.Equal("Click mining +0.1%", upText.text);
+        Assert.Equal("Click mining +0.1%", Shown("SkillUpText"));
         Assert.True(anim.activeSelf);
         Assert.Equal(0.1f, PlayerPrefs.GetFloat("Skills1"));
 
         skills._skills[1] = 0;
         skills.LoadSkills();
         skills.RefreshSkillsText();
-        Assert.Equal("0.1%", texts[1].text);
-        Assert.Equal("0%", texts[0].text);
+        Assert.Equal(("0.1%", "0%"), (Shown("Skill1"), Shown("Skill0")));
     }
 }

@@ -94,35 +94,24 @@ public class StartTests : EngineTest
     [Fact]
     public void MapGenerationReactivatesAndRollsOnceMobRollsAtEveryStart()
     {
-        LoadScene("Mine", 0);
-        var db = Get(Object.FindObjectOfType<MapGenerationStart>(), "_minesLevelDB");
-        var once = MapWithBlocks<MapGeneration>(db);
-        var every = MapWithBlocks<MapGenerationMob>(db);
+        LoadScene("World0", 0);
+        var every = GameObject.Find("Map");
+        var newGame = Object.FindObjectOfType<RestartLevelController>().NewGame;
+        Blocks(every)[0].gameObject.SetActive(false);
+        Blocks(newGame)[0].gameObject.SetActive(false);
+        var once = Object.Instantiate(newGame).GetComponentInChildren<MapGeneration>();
         EngineHost.RunFrames(1);
 
-        Assert.All(Blocks(once), o => Assert.True(o.gameObject.activeSelf && o._idOreLoot != 0));
+        Assert.All(Blocks(once.gameObject), o => Assert.True(o.gameObject.activeSelf && o._idOreLoot != 0));
         Assert.All(Blocks(every), o => Assert.True(o._idOreLoot != 0));
         Assert.False(Blocks(every)[0].gameObject.activeSelf);
 
-        foreach (var o in Blocks(once).Concat(Blocks(every))) o._idOreLoot = 0;
+        foreach (var o in Blocks(once.gameObject).Concat(Blocks(every))) o._idOreLoot = 0;
         once.SendMessage("Start");
         every.SendMessage("Start");
-        Assert.All(Blocks(once), o => Assert.Equal(0, o._idOreLoot));
+        Assert.All(Blocks(once.gameObject), o => Assert.Equal(0, o._idOreLoot));
         Assert.All(Blocks(every), o => Assert.True(o._idOreLoot != 0));
     }
 
     private static Ore[] Blocks(GameObject map) => map.GetComponentsInChildren<Ore>(true);
-
-    private static GameObject MapWithBlocks<T>(object db) where T : MonoBehaviour
-    {
-        var map = Inspector.Add<T>(typeof(T).Name);
-        Inspector.Set(map, ("_minesLevelDB", db), ("_flotImage", Inspector.Add<SpriteRenderer>("Floor" + typeof(T).Name)));
-        for (int i = 0; i < 3; i++)
-        {
-            var block = Inspector.Add<Ore>("Block" + i, map.transform);
-            block.gameObject.AddComponent<MeshRenderer>();
-            block.gameObject.SetActive(i > 0);
-        }
-        return map.gameObject;
-    }
 }

@@ -1,8 +1,8 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-using static Inspector;
 using Object = UnityEngine.Object;
 
 public class VillageTests : EngineTest
@@ -86,12 +86,11 @@ public class VillageTests : EngineTest
     {
         Village(0);
         var quest = Find<QuestManagerVillage>();
-        var ore = Find<QuestTypeVillage>().Quest[0].ImageNeedLoot = new Sprite();
         var bag = SingletonInventory.Instance;
         bag.AddItem(1, 4);
         quest.Refresh();
         Assert.Equal(("4 / 5", "Quest 1"), (Shown("QuestNeed"), Shown("QuestName")));
-        Assert.Same(ore, GameObject.Find("QuestImage").GetComponent<Image>().sprite);
+        Assert.Equal("Copper ore", GameObject.Find("QuestImage").GetComponent<Image>().sprite.name);
         quest.ClickButton();
         Assert.Equal((0, 4, 0), (Gold, bag.PlayerInventory.HowManyItems(1), Key("VillageQuest")));
 
@@ -109,52 +108,44 @@ public class VillageTests : EngineTest
     [Fact]
     public void WorldQuestPaysGoldAndMineReputation()
     {
-        Village(0);
-        PlayerPrefs.SetInt("MapQuest00", 1);
-        var mob = new Sprite();
-        var types = Add<QuestTupe>("WorldQuests");
-        types.RevardReputationID = 1;
-        types.Quest = new[] { new QuestTupe.Quests(), new QuestTupe.Quests { NeedID = 2, NeedCount = 4, RevardGoldCount = 25, RevardReputation = 7, ImageMoob = mob } };
-        var manager = Set(Add<QuestManager>("QuestManager"), ("_infoMessageQuest", Find<InfoMessageQuest>()), ("_quests", types),
-            ("_imageNeedLoot", Add<Image>("A")), ("_imageMoob", Add<Image>("WorldMob")), ("_needLoot", Add<Text>("WorldNeed")),
-            ("_QuestName", Add<Text>("WorldQuest")), ("_objButton", New("B")));
-        GameObject npc = New("NPC"), panel = New("Panel", null, false);
-        var world = Set(Add<Word0Controller>("World0"), ("Button", npc), ("_panelQuest", panel), ("_questManager", manager));
-        EngineHost.RunFrames(1);
-        Assert.Equal(("Quest 2", "0 / 4"), (Shown("WorldQuest"), Shown("WorldNeed")));
-        Assert.Same(mob, GameObject.Find("WorldMob").GetComponent<Image>().sprite);
+        LoadScene("World0");
+        var manager = Find<QuestManager>();
+        var world = Find<Word0Controller>();
+        GameObject npc = (GameObject)Get(world, "Button"), panel = (GameObject)Get(world, "_panelQuest");
+        Assert.Equal(("Quest 1", "0 / 3", "Slime"), (Shown("WorldQuestName"), Shown("WorldQuestNeed"), GameObject.Find("WorldQuestMob").GetComponent<Image>().sprite.name));
 
-        SingletonInventory.Instance.AddItem(2, 3);
+        SingletonInventory.Instance.AddItem(33, 2);
         world.NPCQuestOpen();
-        Assert.Equal(("3 / 4", true, false), (Shown("WorldNeed"), panel.activeSelf, npc.activeSelf));
+        Assert.Equal(("2 / 3", true, false), (Shown("WorldQuestNeed"), panel.activeSelf, npc.activeSelf));
         manager.ClickButton();
         world.NPCQuestClose();
-        Assert.Equal((0, 1, false, true), (Gold, Key("MapQuest00"), panel.activeSelf, npc.activeSelf));
+        Assert.Equal((0, 0, false, true), (Gold, Key("MapQuest00"), panel.activeSelf, npc.activeSelf));
 
-        SingletonInventory.Instance.AddItem(2, 1);
+        SingletonInventory.Instance.AddItem(33, 1);
         manager.ClickButton();
-        Assert.Equal((25, 0, 2, false), (Gold, SingletonInventory.Instance.PlayerInventory.HowManyItems(2), Key("MapQuest00"), manager._objButton.activeSelf));
-        Assert.Equal(("Reward", "Gold + 25\nReputation + 7"), (Shown("QuestInfoTitle"), Shown("QuestInfoText")));
-        Assert.Equal(7, Key("MinesScores1")); // experience = reputation
+        Assert.Equal((20, 0, 1), (Gold, SingletonInventory.Instance.PlayerInventory.HowManyItems(33), Key("MapQuest00")));
+        Assert.Equal(("Reward", "Gold + 20\nReputation + 5"), (Shown("QuestInfoTitle"), Shown("QuestInfoText")));
+        Assert.Equal(("Quest 2", "0 / 2", "Golem"), (Shown("WorldQuestName"), Shown("WorldQuestNeed"), GameObject.Find("WorldQuestMob").GetComponent<Image>().sprite.name));
+        Assert.Equal(5, Key("MinesScores1")); // experience = reputation
+        SingletonInventory.Instance.AddItem(5, 2);
+        manager.ClickButton();
+        Assert.Equal((70, 2, false), (Gold, Key("MapQuest00"), manager._objButton.activeSelf));
     }
 
     [Fact]
-    public void MinePanelsOpenInTurnResetAndTeleport()
+    public void MinePanelsOpenInTurnAndReset()
     {
         Village(0);
         var mines = Find<MinesShowController>();
         var panels = mines._minePanelMine;
+        panels[2].Click();
         panels[1].Click();
-        panels[0].Click();
-        Assert.False(PlayerPrefs.HasKey("Mine0") || PlayerPrefs.HasKey("Mine1"));
+        Assert.False(PlayerPrefs.HasKey("Mine1") || PlayerPrefs.HasKey("Mine2"));
 
         ((byte[])Get(MinesShowUIController.Instance, "_levelsMines"))[0] = 1;
-        panels[0].Click();
-        Assert.Equal(1, Key("Mine0"));
-        Assert.True(On(panels[0], "_openMine") && !On(panels[0], "_button") && !On(panels[1], "_imageLock") && On(panels[1], "_button"));
-        Assert.Equal("1/1", ((Text)Get(panels[1], "_needoreText")).text);
         panels[1].Click();
         Assert.Equal(1, Key("Mine1"));
+        Assert.True(On(panels[1], "_openMine") && !On(panels[1], "_button") && !On(panels[2], "_imageLock") && On(panels[2], "_button"));
         Assert.Equal("0/1", ((Text)Get(panels[2], "_needoreText")).text);
 
         mines.ResetMine(1);
@@ -162,19 +153,38 @@ public class VillageTests : EngineTest
         Assert.True(!panels[1].gameObject.activeSelf && On(panels[1], "_button") && !On(panels[1], "_openMine") && !panels[2].gameObject.activeSelf);
         mines.LoadMine(1);
         Assert.True(panels[1].gameObject.activeSelf && On(panels[1], "_openMine") && panels[2].gameObject.activeSelf);
-        panels[1].Click();
-        Assert.Equal((1, "Mine"), (GameControllerStatic.CurLevel, SceneManager.GetActiveScene().name));
+    }
+
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    [InlineData(2)]
+    public void OpenMinePanelLeadsIntoItsMine(int mine)
+    {
+        for (int i = 1; i <= mine; i++) PlayerPrefs.SetInt("Mine" + i, 1);
+        Village(0);
+        Find<MinesShowController>()._minePanelMine[mine].Click();
+        EngineHost.RunFrames(2);
+        Assert.Equal((mine, "Mine"), (GameControllerStatic.CurLevel, SceneManager.GetActiveScene().name));
+        var map = Find<MapGenerationStart>();
+        var level = ((MinesLevelDB)Get(map, "_minesLevelDB")).MinesOre[mine];
+        Assert.All(map.GetComponentsInChildren<Ore>(), o => Assert.Contains(level.Ores, e => e.OreID.Contains(o._idOreLoot)));
+        Assert.Same(Resources.Load<Sprite>("Floor/" + mine), GameObject.Find("Floor").GetComponent<SpriteRenderer>().sprite);
     }
 
     [Fact]
-    public void SavedWorldMapsShowAndLeadToWorld0()
+    public void FirstAndSavedWorldMapsShowAndLeadToWorld0OfTheLevel()
     {
         PlayerPrefs.SetInt("Map01", 1);
+        GameControllerStatic.CurLevel = 2;
         Village(0);
         var worlds = Find<WordsOpenController>();
         var maps = (GameObject[])Get(worlds, "OpenWorldLvl0Obj");
-        Assert.True(!maps[0].activeSelf && maps[1].activeSelf);
-        worlds.GoWord(1);
-        Assert.Equal("World0", SceneManager.GetActiveScene().name);
+        Assert.True(maps[0].activeSelf && maps[1].activeSelf);
+        worlds.GoWord(0);
+        EngineHost.RunFrames(1);
+        Assert.Equal(("World0", 2), (SceneManager.GetActiveScene().name, GameControllerStatic.CurLevel));
+        Assert.All(GameObject.Find("Map").GetComponentsInChildren<Ore>(), o => Assert.Contains(o._idOreLoot, new byte[] { 3, 4, 5 }));
+        Assert.Equal("Lava floor", GameObject.Find("Floor").GetComponent<SpriteRenderer>().sprite.name);
     }
 }

@@ -117,6 +117,12 @@ namespace UnityEngine
                 foreach (var c in _coroutines.ToList())
                     if (!c.Done && c.YieldFrame < Time.frameCount && c.Ready()) Advance(c);
                 ForEachBehaviour(live, b => b._started, b => Call(b, "LateUpdate", null));
+                // A camera that sees the whole scene: a renderer becomes visible once it is live.
+                foreach (var g in live.Where(g => Live(g) && !g._seen && g.GetComponent<Renderer>() != null))
+                {
+                    g._seen = true;
+                    g.SendMessage("OnBecameVisible");
+                }
                 foreach (var body in live.Where(Live).SelectMany(g => g.GetComponents<Rigidbody>()))
                     body.transform.position += body.velocity * Time.deltaTime;
             }

@@ -54,7 +54,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> _components = new List<Component>();
-        internal bool _activeSelf = true, _keepOnLoad, _asset;
+        internal bool _activeSelf = true, _keepOnLoad, _asset, _seen;
         public string tag = "Untagged";
         public Transform transform { get; private set; }
 

@@ -37,24 +37,20 @@ public class CheastInventory : MonoBehaviour
     
     public void LoadCheast()
     {
-        // Class 0 is skipped, so it never appears as a chest; the list index becomes the chest id.
+        // Every saved class comes back as a chest; the list index becomes the chest id.
         if (CheastSaveLoad != null)
         {
             for (int i = 0; i < CheastSaveLoad.Count; i++)
             {
-                if (CheastSaveLoad[i]>0)
-                {
-                    GameObject myCheast = Instantiate(_cheastPrefab, transform.position, transform.rotation);
-                    myCheast.transform.SetParent(_respCheast.transform);
-                    myCheast.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
-                    myCheast.GetComponent<ChestOptions>().CheastID = (byte)i;
-                    myCheast.GetComponent<ChestOptions>().CheastClass = CheastSaveLoad[i];
-                    myCheast.GetComponent<ChestOptions>().SpriteCheast.sprite = _spriteCheast[CheastSaveLoad[i]];
-                    myCheast.GetComponent<ChestOptions>().NameCheast = _nameCheast[CheastSaveLoad[i]];
-                    myCheast.GetComponent<ChestOptions>().CheastMenu = _cheastMenu;
-                    _allChestOptions.Add(myCheast.GetComponent<ChestOptions>());
-                    
-                }
+                GameObject myCheast = Instantiate(_cheastPrefab, transform.position, transform.rotation);
+                myCheast.transform.SetParent(_respCheast.transform);
+                myCheast.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+                myCheast.GetComponent<ChestOptions>().CheastID = (byte)i;
+                myCheast.GetComponent<ChestOptions>().CheastClass = CheastSaveLoad[i];
+                myCheast.GetComponent<ChestOptions>().SpriteCheast.sprite = _spriteCheast[CheastSaveLoad[i]];
+                myCheast.GetComponent<ChestOptions>().NameCheast = _nameCheast[CheastSaveLoad[i]];
+                myCheast.GetComponent<ChestOptions>().CheastMenu = _cheastMenu;
+                _allChestOptions.Add(myCheast.GetComponent<ChestOptions>());
             }
         }
     }

@@ -1,11 +1,24 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 /// <summary>
-/// Drops its item into the slot under the pointer, swapping with the item already there.
+/// Drags its item with the pointer and drops it into the slot under the pointer, swapping with
+/// the item already there.
 /// </summary>
-public class DragItem : MonoBehaviour, IEndDragHandler
+public class DragItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
+    // The item's image lets the pointer through while dragged, so the drop sees the slot below.
+    public void OnBeginDrag(PointerEventData data)
+    {
+        GetComponent<Image>().raycastTarget = false;
+    }
+
+    public void OnDrag(PointerEventData data)
+    {
+        transform.position = data.position;
+    }
+
     public void OnEndDrag(PointerEventData data)
     {
         // The shop turns dragging off for the items it sells.
@@ -13,6 +26,7 @@ public class DragItem : MonoBehaviour, IEndDragHandler
         {
             return;
         }
+        GetComponent<Image>().raycastTarget = true;
 
         Transform oldSlot = transform.parent;
         Transform newSlot = FindSlot(data.pointerEnter);

@@ -30,11 +30,18 @@ public class LoadManagerTown : MonoBehaviour {
     /// </summary>
     void Start () {
         LoadMine();
-        // These flags are assigned before LoadThisInventory runs, so the load sees them.
+        // These flags are assigned before LoadThisInventory runs, so the load sees them. Both
+        // inventories save on every drop, so a stack left for sale is kept.
         _inventorySell.SellItemInv = true;
+        _inventorySell.SaveThisInv = true;
         _inventoryChest.SaveThisInv = true;
         _inventorySell.LoadThisInventory();
         _inventoryChest.LoadThisInventory();
+        // The loaded stack is priced again, so Sell pays for it.
+        if (ShopSellInventory.Instance != null)
+        {
+            ShopSellInventory.Instance.RefreshSell();
+        }
         _wordsOpenController.Load();
         FindObjectOfType<TownHideObj>().HideObj();
         _loadLevelBuildVillage.LoadLevelVillage();

@@ -106,6 +106,8 @@ public class MaleAttack : MonoBehaviour
 
     public void SetMobCollision(EnemyHealthManager MobCollision)
     {
+        // Shows the bar again: a dead mob or a used-up herb hid it.
+        _slideMob.gameObject.SetActive(true);
         // maxValue is set before value, so the slider does not clamp the health to the old
         // maximum.
         _slideMob.maxValue = MobCollision.StartingHealth;
@@ -114,6 +116,7 @@ public class MaleAttack : MonoBehaviour
 
     public void SetHerbCollision(AlchemyHealth MobCollision)
     {
+        _slideMob.gameObject.SetActive(true);
         _slideMob.maxValue = MobCollision._maxHealth;
         _slideMob.value = MobCollision._currentHealth;
     }

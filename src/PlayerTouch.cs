@@ -37,7 +37,7 @@ public class PlayerTouch : MonoBehaviour
             // Unlights the previously highlighted ore before the new one is lit, so only one ore
             // glows at a time.
             HideOtherLight(_oreCur);
-            StopCoroutine("_oreAttack.IdleAttack");
+            _oreAttack.StopCoroutine("IdleAttack");
             if (_oreCur != null)
             {
                 _oreCur.LightObj(true);

@@ -14,8 +14,8 @@ public class ShopSlotsBuy : MonoBehaviour {
 
     public void BuyButton()
     {
-        // A slot without a child item has nothing to describe or sell.
-        if (transform.childCount != 0)
+        // A slot without an item (it still has its cover) has nothing to describe or sell.
+        if (GetComponentInChildren<ItemOnObject>() != null)
         {
             Debug.Log("111");
             _shopInventory._infoItem.text = gameObject.transform.GetChild(0).GetComponent<ItemOnObject>().item.itemName + " - " + gameObject.transform.GetChild(0).GetComponent<ItemOnObject>().item.itemDesc;

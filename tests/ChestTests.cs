@@ -54,12 +54,13 @@ public class ChestTests : EngineTest
     {
         LoadScene("Village");
         Find<CheastInventory>().AddCheast(1);
+        Find<CheastInventory>().AddCheast(0);
         Find<CheastInventory>().AddCheast(1);
         Reload("Village");
-        Assert.Equal(new byte[] { 0, 1 }, Ids());
+        Assert.Equal(new byte[] { 0, 1, 2 }, Ids());
         Chests()[1].ClickButton();
         var menu = Find<CheastMenu>();
-        Assert.Equal(("Iron chest", 1, 1), (menu._CheastItem.text, (int)menu.CheastClass, (int)menu.CheastID));
+        Assert.Equal(("Wooden chest", 0, 1), (menu._CheastItem.text, (int)menu.CheastClass, (int)menu.CheastID));
     }
 
     [Fact]

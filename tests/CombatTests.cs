@@ -62,6 +62,8 @@ public class CombatTests : EngineTest
         for (int i = 0; i < 3; i++) Swing();
         Assert.True(mob == null);
         Assert.False(slider.gameObject.activeSelf);
+        _player.SendMessage("OnTriggerEnter", Spawn(0).GetComponent<Collider>());
+        Assert.True(slider.gameObject.activeSelf);
         var die = GameObject.Find("DieEffect").GetComponent<ParticleSystem>();
         Assert.True(die.isPlaying);
         Assert.Equal(die.transform.position, GameObject.Find("Coin(Clone)").transform.position);
@@ -80,6 +82,7 @@ public class CombatTests : EngineTest
         SkillsController.Instance._skills[4 - skill] = 5;
         EngineHost.RunFrames(1);
         _player.SendMessage("OnTriggerEnter", node.GetComponent<Collider>());
+        var bar = GameObject.Find("MobSlider");
         Swing();
         Assert.Equal("lvl 2 " + name + " needed", LastText());
         Assert.Equal(3, node._currentHealth);
@@ -91,6 +94,8 @@ public class CombatTests : EngineTest
         Swing();
         Swing();
         Assert.True(node == null);
+        _player.SendMessage("OnTriggerEnter", Spawn(1).GetComponent<Collider>());
+        Assert.True(bar.activeSelf);
         Assert.Equal(1, SingletonInventory.Instance.PlayerInventory.HowManyItems(33));
         Assert.Equal(1, Score);
     }

@@ -25,8 +25,18 @@ public class InventoryTests : EngineTest
     private static SingletonInventory Bag => SingletonInventory.Instance;
     private static string Shown(string text) => GameObject.Find(text).GetComponent<Text>().text;
 
-    private static void Drop(string from, int i, GameObject target) =>
-        ItemAt(from, i).GetComponent<DragItem>().OnEndDrag(new PointerEventData { pointerEnter = target });
+    // As the event system drags: the item follows the pointer and lets it through to the slot below.
+    private static void Drop(string from, int i, GameObject target)
+    {
+        var drag = ItemAt(from, i).GetComponent<DragItem>();
+        var data = new PointerEventData { pointerEnter = target, position = new Vector2(7, 9) };
+        drag.OnBeginDrag(data);
+        drag.OnDrag(data);
+        Assert.False(drag.GetComponent<Image>().raycastTarget);
+        Assert.Equal(new Vector3(7, 9, 0), drag.transform.position);
+        drag.OnEndDrag(data);
+        Assert.True(drag.GetComponent<Image>().raycastTarget);
+    }
 
     private static void Drop(string from, int i, string to, int j) => Drop(from, i, Slot(to, j).gameObject);
 
@@ -86,6 +96,7 @@ public class InventoryTests : EngineTest
         Assert.False(ItemAt("ShopInventory", 1).GetComponent<Image>().raycastTarget);
         Assert.True(Slot("ShopInventory", 1).GetComponent<Image>().raycastTarget && Slot("ShopInventory", 1).GetComponent<ShopSlotsBuy>().enabled);
 
+        Slot("ShopInventory", 2).GetComponent<ShopSlotsBuy>().BuyButton();
         shop.BuyButton();
         Assert.Equal(24, Bag.MoneyController.GetMoney());
         Slot("ShopInventory", 1).GetComponent<ShopSlotsBuy>().BuyButton();
@@ -133,6 +144,12 @@ public class InventoryTests : EngineTest
         Drop("PlayerInventory", 0, "SellInventory", 0);
         EngineHost.RunSeconds(0.2f);
         Assert.Equal("3", Shown("SellCost"));
+
+        // A stack left unsold is still for sale at the next start.
+        Village();
+        EngineHost.RunSeconds(0.2f);
+        Object.FindObjectOfType<ShopSellInventory>().bottomSell();
+        Assert.Equal(51, Bag.MoneyController.GetMoney());
     }
 
     [Fact]

@@ -59,6 +59,12 @@ public class MiningTests : EngineTest
         Assert.Equal(ore.transform.position, loot.transform.position);
         Assert.Equal(1, PlayerPrefs.GetInt("MinesScores0"));
         Assert.Equal("1", GameObject.Find("Popup1").GetComponent<Text>().text);
+
+        // The next ore at once: the broken ore's swing stops, so one loop hits every 4 s.
+        player.SendMessage("OnTriggerEnter", OreAt(1).GetComponent<Collider>());
+        attack.ClickAttack();
+        EngineHost.RunSeconds(8);
+        Assert.Equal(5, OreAt(1).HPcurrent);
     }
 
     [Fact]

@@ -25,6 +25,18 @@ namespace UnityEngine.EventSystems
     {
         /// <summary>The object under the pointer.</summary>
         public GameObject pointerEnter;
+        /// <summary>The pointer's position on the screen.</summary>
+        public Vector2 position;
+    }
+
+    public interface IBeginDragHandler
+    {
+        void OnBeginDrag(PointerEventData eventData);
+    }
+
+    public interface IDragHandler
+    {
+        void OnDrag(PointerEventData eventData);
     }
 
     public interface IEndDragHandler

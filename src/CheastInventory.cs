@@ -42,15 +42,18 @@ public class CheastInventory : MonoBehaviour
         {
             for (int i = 0; i < CheastSaveLoad.Count; i++)
             {
-                GameObject myCheast = Instantiate(_cheastPrefab, transform.position, transform.rotation);
-                myCheast.transform.SetParent(_respCheast.transform);
-                myCheast.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
-                myCheast.GetComponent<ChestOptions>().CheastID = (byte)i;
-                myCheast.GetComponent<ChestOptions>().CheastClass = CheastSaveLoad[i];
-                myCheast.GetComponent<ChestOptions>().SpriteCheast.sprite = _spriteCheast[CheastSaveLoad[i]];
-                myCheast.GetComponent<ChestOptions>().NameCheast = _nameCheast[CheastSaveLoad[i]];
-                myCheast.GetComponent<ChestOptions>().CheastMenu = _cheastMenu;
-                _allChestOptions.Add(myCheast.GetComponent<ChestOptions>());
+                {
+                    GameObject myCheast = Instantiate(_cheastPrefab, transform.position, transform.rotation);
+                    myCheast.transform.SetParent(_respCheast.transform);
+                    myCheast.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+                    myCheast.GetComponent<ChestOptions>().CheastID = (byte)i;
+                    myCheast.GetComponent<ChestOptions>().CheastClass = CheastSaveLoad[i];
+                    myCheast.GetComponent<ChestOptions>().SpriteCheast.sprite = _spriteCheast[CheastSaveLoad[i]];
+                    myCheast.GetComponent<ChestOptions>().NameCheast = _nameCheast[CheastSaveLoad[i]];
+                    myCheast.GetComponent<ChestOptions>().CheastMenu = _cheastMenu;
+                    _allChestOptions.Add(myCheast.GetComponent<ChestOptions>());
+                    
+                }
             }
         }
     }

@@ -38,10 +38,7 @@ public class LoadManagerTown : MonoBehaviour {
         _inventorySell.LoadThisInventory();
         _inventoryChest.LoadThisInventory();
         // The loaded stack is priced again, so Sell pays for it.
-        if (ShopSellInventory.Instance != null)
-        {
-            ShopSellInventory.Instance.RefreshSell();
-        }
+        FindObjectOfType<ShopSellInventory>().RefreshSell();
         _wordsOpenController.Load();
         FindObjectOfType<TownHideObj>().HideObj();
         _loadLevelBuildVillage.LoadLevelVillage();

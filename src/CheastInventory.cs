@@ -37,12 +37,11 @@ public class CheastInventory : MonoBehaviour
     
     public void LoadCheast()
     {
-        // Class 0 is skipped, so it never appears as a chest; the list index becomes the chest id.
+        // Every saved class comes back as a chest; the list index becomes the chest id.
         if (CheastSaveLoad != null)
         {
             for (int i = 0; i < CheastSaveLoad.Count; i++)
             {
-                if (CheastSaveLoad[i]>0)
                 {
                     GameObject myCheast = Instantiate(_cheastPrefab, transform.position, transform.rotation);
                     myCheast.transform.SetParent(_respCheast.transform);

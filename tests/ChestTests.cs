@@ -30,6 +30,7 @@ public class ChestTests : EngineTest
         var add = Find<CheastAdd>();
         GameObject panel = Obj(add, "_cheastPanel"), prompt = Obj(add, "ClickCheast");
         var chest = (SpriteRenderer)Get(add, "_cheastAdd");
+        Assert.False(chest.gameObject.activeSelf);
         add.StartChest(0, 0, 1);
         Assert.True(panel.activeSelf);
         Assert.Equal("Iron chest", chest.sprite.name);
@@ -47,6 +48,8 @@ public class ChestTests : EngineTest
         var c = Assert.Single(Chests());
         Assert.Equal((1, 0, "Iron chest", "Iron chest"), ((int)c.CheastClass, (int)c.CheastID, c.NameCheast, c.SpriteCheast.sprite.name));
         Assert.Equal("[1]", PlayerPrefs.GetString("SaveCheast"));
+        Find<RewardAdd>().CloseCheastPanel();
+        Assert.False(Obj(add, "_signalCheas").activeSelf);
     }
 
     [Fact]

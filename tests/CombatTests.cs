@@ -17,7 +17,7 @@ public class CombatTests : EngineTest
         _attack = _player.GetComponent<PlayerAttack>();
     }
 
-    // 0 the slime, 1 the herb of the Mine's MobsRespLevels (by default one unit from the player).
+    // 0 the slime, 1 the herb, 2 the crystal of the Mine's MobsRespLevels (by default one unit from the player).
     private GameObject Spawn(int index, Vector3? at = null) =>
         Object.Instantiate(((MobsRespLevels.RespLevel[])Get(MobsRespLevels.Instance, "_levels"))[0].Objs[index].Prefab,
             at ?? _player.transform.position + new Vector3(1, 0, 0), Quaternion.identity);
@@ -36,13 +36,14 @@ public class CombatTests : EngineTest
     private static int Count(string name) => Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == name);
 
     [Fact]
-    public void MeleeKillsAMobThatDropsLootAndGivesExperience()
+    public void MeleeKillsASpawnedMobThatDropsLootAndGivesExperience()
     {
-        GameObject mob = Spawn(0);
+        EngineHost.RunSeconds(2);
+        GameObject mob = GameObject.Find("Slime(Clone)");
         var enemy = mob.GetComponent<EnemyHealthManager>();
         enemy.Loot1 = EngineHost.MakePrefab(new GameObject("Coin"));
         enemy.RateLoot1 = 9999;
-        EngineHost.RunFrames(1);
+        _player.transform.position = mob.transform.position + new Vector3(1, 0, 0);
         _player.SendMessage("OnTriggerEnter", mob.GetComponent<Collider>());
         var slider = GameObject.Find("MobSlider").GetComponent<Slider>();
         Assert.NotNull(GameObject.Find("ClickButton"));
@@ -72,12 +73,11 @@ public class CombatTests : EngineTest
     }
 
     [Theory]
-    [InlineData("Herbs", 3, "herbalism")]
-    [InlineData("Crystals", 1, "mining")]
-    public void NodeNeedsItsSkillThenGivesItsItemWhenUsedUp(string tag, int skill, string name)
+    [InlineData(1, 3, "herbalism", 33)]
+    [InlineData(2, 1, "mining", 5)]
+    public void NodeNeedsItsSkillThenGivesItsItemWhenUsedUp(int index, int skill, string name, int item)
     {
-        var node = Spawn(1).GetComponent<AlchemyHealth>();
-        node.tag = tag;
+        var node = Spawn(index).GetComponent<AlchemyHealth>();
         node._needSkill = 2;
         SkillsController.Instance._skills[4 - skill] = 5;
         EngineHost.RunFrames(1);
@@ -94,18 +94,16 @@ public class CombatTests : EngineTest
         Swing();
         Swing();
         Assert.True(node == null);
-        _player.SendMessage("OnTriggerEnter", Spawn(1).GetComponent<Collider>());
+        _player.SendMessage("OnTriggerEnter", Spawn(index).GetComponent<Collider>());
         Assert.True(bar.activeSelf);
-        Assert.Equal(1, SingletonInventory.Instance.PlayerInventory.HowManyItems(33));
+        Assert.Equal(1, SingletonInventory.Instance.PlayerInventory.HowManyItems(item));
         Assert.Equal(1, Score);
     }
 
     [Fact]
     public void MobWandersInsideItsZone()
     {
-        var zone = new GameObject("Zone").AddComponent<BoxCollider>();
-        zone.transform.position = new Vector3(10, 0, 10);
-        zone.size = new Vector3(2, 1, 2);
+        var zone = GameObject.Find("Area0").GetComponent<Collider>();
         var ai = Spawn(0, zone.transform.position).GetComponent<AiMobEvil3>();
         ai.walkZone = zone;
         Bounds b = zone.bounds;
@@ -120,17 +118,16 @@ public class CombatTests : EngineTest
             if (ai.isWalking) walking++;
         }
         Assert.InRange(outside, 0f, 0.1f);
-        Assert.InRange(reach, 0.9f, 2f);
+        Assert.InRange(reach, 2f, 5.8f);
         Assert.InRange(walking, 200, 800);
     }
 
     [Fact]
     public void MobChasesHitsInReachAndGoesHomeWhenThePlayerIsFar()
     {
-        Vector3 home = _player.transform.position + new Vector3(5, 0, 0);
-        var zone = new GameObject("Zone").AddComponent<BoxCollider>();
-        zone.transform.position = home;
-        var ai = Spawn(0, home).GetComponent<AiMobEvil3>();
+        var zone = GameObject.Find("Area0").GetComponent<Collider>();
+        Vector3 home = zone.transform.position;
+        var ai = Spawn(0, _player.transform.position + new Vector3(5, 0, 0)).GetComponent<AiMobEvil3>();
         ai.walkZone = zone;
         ai.MobAngry();
         var health = _player.GetComponent<PlayerHealth>();
@@ -166,7 +163,7 @@ public class CombatTests : EngineTest
         var health = _player.GetComponent<PlayerHealth>();
         if (trap)
         {
-            new GameObject("Trap").AddComponent<PlayerDie>().SendMessage("OnTriggerEnter", _player.GetComponent<Collider>());
+            GameObject.Find("Pit").SendMessage("OnTriggerEnter", _player.GetComponent<Collider>());
             Assert.False(_player.activeSelf);
         }
         else

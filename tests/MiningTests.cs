@@ -104,16 +104,15 @@ public class MiningTests : EngineTest
         Assert.Equal(2, PlayerPrefs.GetInt("SeveItemID0"));
         Assert.Equal(2, PlayerPrefs.GetInt("SeveItemValue0"));
 
-        var give = Inspector.Add<GiveItem>("Gift");
-        give._itemID = 3;
+        var give = GameObject.Find("Pickup").GetComponent<GiveItem>();
         give.SendMessage("OnTriggerEnter", OreAt(0).GetComponent<Collider>());
         EngineHost.RunFrames(1);
         Assert.Null(Slot(inv, 1));
         Assert.True(give != null);
         give.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         EngineHost.RunFrames(1);
-        Assert.Equal(3, Slot(inv, 1).item.itemID);
-        Assert.Equal(3, PlayerPrefs.GetInt("SeveItemID1"));
+        Assert.Equal(5, Slot(inv, 1).item.itemID);
+        Assert.Equal(5, PlayerPrefs.GetInt("SeveItemID1"));
         Assert.True(give == null);
     }
 

@@ -24,9 +24,9 @@ public static class Program
         {
             foreach (var ore in GameObject.Find("Map").GetComponentsInChildren<Ore>())
                 Console.WriteLine(ore.name + ": ore " + ore._idOreLoot + " (" + ore.GetComponent<MeshRenderer>().material + ")");
-            foreach (var area in Object.FindObjectsOfType(typeof(GameControllerEarth)))
-                Console.WriteLine(area.name + " spawned: " + (((Component)area).transform.childCount == 0 ? "nothing"
-                    : string.Join(", ", ((Component)area).transform.Cast<Transform>().Select(t => t.name))));
+            foreach (GameControllerEarth area in Object.FindObjectsOfType(typeof(GameControllerEarth)))
+                Console.WriteLine(area.name + " spawned: " + (area.transform.childCount == 0 ? "nothing"
+                    : string.Join(", ", area.transform.Cast<Transform>().Select(t => t.name))));
             Console.WriteLine("Player at " + GameObject.FindGameObjectWithTag("Player").transform.position);
         }
         else

@@ -291,8 +291,9 @@ public static class Scenes
                 var area = Add<GameControllerEarth>("Area" + i, root.transform);
                 area.transform.position = new Vector3(i == 0 ? 10 : -10, 0, 2);
                 area.gameObject.AddComponent<SpriteRenderer>();
-                area.Resp = area.gameObject.AddComponent<BoxCollider>();
-                ((BoxCollider)area.Resp).size = new Vector3(8, 1, 8);
+                var box = area.gameObject.AddComponent<BoxCollider>();
+                box.size = new Vector3(8, 1, 8);
+                area.Resp = box;
                 area.timeResp = 1.5f;
             }
             return root;

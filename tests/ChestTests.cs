@@ -11,7 +11,6 @@ public class ChestTests : EngineTest
 {
     static void Reload(string scene) { SceneManager.LoadScene(scene); EngineHost.RunFrames(1); }
 
-    static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
     static ChestOptions[] Chests() => GameObject.Find("ChestList").GetComponentsInChildren<ChestOptions>();
     static byte[] Ids() => Chests().Select(c => c.CheastID).ToArray();
     static GameObject Obj(object owner, string field) => (GameObject)Get(owner, field);

@@ -26,6 +26,8 @@ public abstract class EngineTest
         EngineHost.RunFrames(frames);
     }
 
+    protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
     protected static object Get(object target, string field) =>
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
 }

@@ -8,8 +8,6 @@ using Object = UnityEngine.Object;
 
 public class PlayerNpcTests : EngineTest
 {
-    static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
-
     [Fact]
     public void JoystickWalksThePlayerAndAShotFreezesIt()
     {

@@ -14,7 +14,6 @@ public class VillageTests : EngineTest
         LoadScene("Village");
     }
 
-    static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
     static string Shown(string name) => GameObject.Find(name).GetComponent<Text>().text;
     static int Gold => MoneyController.Instance.GetMoney();
     static int Key(string key) => PlayerPrefs.GetInt(key);

@@ -511,12 +511,14 @@ public static class Scenes
     private static GameObject Drop(string name, byte item) => EngineHost.MakePrefab(Pickup(name, item));
 
     // A villager: hidden until built, its zone opens its dialog and talk button; it wears its skin.
+    // The villagers stand in a row apart from each other and from the player's start.
     private static GameObject VillageNpc(int level, int index, NPCController talk, Transform ui)
     {
         GameObject npc = New("NPC" + level + "_" + index, ui, false);
         npc.AddComponent<BoxCollider>();
         var touch = npc.AddComponent<NPCTouch>();
         (touch._nPCController, touch._idNpc) = (talk, (byte)(level * 2 + index));
+        npc.transform.position = new Vector3(-6 + 4 * touch._idNpc, 0, 4);
         npc.AddComponent<NPCOpenButton>()._openButton = New("Talk" + touch._idNpc, ui, false);
         npc.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "idle0" };
         npc.AddComponent<Npc>().Name = NpcNames[touch._idNpc];

@@ -45,12 +45,16 @@ public class PlayerNpcTests : EngineTest
     public void BuiltNpcTalksInItsZoneAndWearsItsSkin()
     {
         PlayerPrefs.SetInt("LevelVillage", 1);
+        PlayerPrefs.SetInt("BuildNPC0_0", 1);
         PlayerPrefs.SetInt("BuildNPC0_1", 1);
         LoadScene("Village", 2);
         var zone = GameObject.Find("NPC0_1").GetComponent<NPCTouch>();
         var panels = (GameObject[])Get(zone._nPCController, "_panelsNPC");
         GameObject button = zone.GetComponent<NPCOpenButton>()._openButton;
         var player = GameObject.Find("Player").GetComponent<Collider>();
+        // The built NPCs' zones lie apart from each other and from the player's start.
+        var spots = new[] { player, GameObject.Find("NPC0_0").GetComponent<Collider>(), zone.GetComponent<Collider>() }.Select(c => c.bounds.center).ToList();
+        Assert.All(spots, a => Assert.Single(spots, b => Vector3.Distance(a, b) < 2));
 
         zone.SendMessage("OnTriggerEnter", zone.GetComponent<Collider>());
         Assert.False(panels[1].activeSelf || button.activeSelf);

@@ -11,13 +11,15 @@ public class ADSInitialize : MonoBehaviour
     string videoAd = "rewardedVideo";
 
     /// <summary>
-    /// Keeps a single ads object across scene loads; a duplicate destroys its own GameObject.
+    /// Keeps a single ads object across scene loads; a duplicate destroys its own GameObject and
+    /// leaves the first one as the instance.
     /// </summary>
     void Awake()
     {
         if (FindObjectsOfType(GetType()).Length > 1)
         {
             Destroy(gameObject);
+            return;
         }
         DontDestroyOnLoad(this);
         Instance = this;

@@ -203,9 +203,9 @@ public class AiMobEvil3 : MonoBehaviour
                     StartCoroutine("AttackPlayer");
                 }
 
-                // Past distanceExitAtack the mob steps toward walkZone's centre; walkZone is read
-                // before its null check, so this branch needs a zone set.
-                if (distance > distanceExitAtack)
+                // Past distanceExitAtack the mob steps toward walkZone's centre; a mob with no zone
+                // has no home and keeps the chase.
+                if (distance > distanceExitAtack && walkZone != null)
                 {
                     _animEnemy.SetBool("Walk", false);
                     Vector3 targetDir = walkZone.transform.position - transform.position;
@@ -256,7 +256,7 @@ public class AiMobEvil3 : MonoBehaviour
                     StartCoroutine("AttackPlayer");
                 }
 
-                if (distance > distanceExitAtack)
+                if (distance > distanceExitAtack && walkZone != null)
                 {
                     _animEnemy.SetBool("Walk", false);
                     Vector3 targetDir = walkZone.transform.position - transform.position;
@@ -381,8 +381,8 @@ public class AiMobEvil3 : MonoBehaviour
             _playerHealth = SingletonMob.Instance.PlayerHealth;
         }
         _playerHealth.HurtPlayer(_mobDamage);
-        // Attacks stop only below 0 HP; exactly 0 does not stop them.
-        if (_playerHealth._playerCurHP < 0)
+        // Attacks stop once the player has no HP left.
+        if (_playerHealth._playerCurHP <= 0)
         {
             Attack = false;
             StopCoroutine("AttackPlayer");

@@ -93,9 +93,14 @@ public class ShopInventory : MonoBehaviour {
         // IdItemAdd stays 0 until a slot is picked, so buying does nothing before a selection.
         if(IdItemAdd != 0 && SingletonInventory.Instance.MoneyController.GetMoney() >= Cost)
         {
+            int had = SingletonInventory.Instance.PlayerInventory.HowManyItems(IdItemAdd);
             SingletonInventory.Instance.AddItem(IdItemAdd, 1);
-            SingletonInventory.Instance.MoneyController.MinusMoney(Cost);
-            SingletonInventory.Instance.MoneyController.RefreshTextMoney();
+            // A full bag takes no new item, and then nothing is paid.
+            if (SingletonInventory.Instance.PlayerInventory.HowManyItems(IdItemAdd) > had)
+            {
+                SingletonInventory.Instance.MoneyController.MinusMoney(Cost);
+                SingletonInventory.Instance.MoneyController.RefreshTextMoney();
+            }
         }
         else
         {

@@ -110,7 +110,7 @@ public class ChestTests : EngineTest
     {
         LoadScene("Village");
         Reload("Mine");
-        Assert.Single(Object.FindObjectsOfType(typeof(ADSInitialize)));
+        Assert.Same(Assert.Single(Object.FindObjectsOfType(typeof(ADSInitialize))), ADSInitialize.Instance);
         var reward = Find<RewardAdd>();
         var idle = Find<OreAttackIdle>();
         var culture = CultureInfo.CurrentUICulture;

@@ -150,6 +150,11 @@ public class CombatTests : EngineTest
         EngineHost.RunFrames(1);
         Assert.Null(ai.player);
         Assert.True((ai.transform.position - home).magnitude < before);
+        // With no zone there is no home: the mob keeps the chase.
+        ai.walkZone = null;
+        ai.MobAngry();
+        EngineHost.RunFrames(1);
+        Assert.Same(_player.transform, ai.player);
         health._playerCurHP = 95;
         health.ReginirationHP();
         Assert.Equal(100, health._playerCurHP);

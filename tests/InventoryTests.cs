@@ -108,6 +108,13 @@ public class InventoryTests : EngineTest
         Assert.Equal("0", Shown("MoneyText"));
         Assert.Equal(2, Bag.PlayerInventory.HowManyItems(2));
         Assert.Single(Bag.PlayerInventory.ItemsInInventory);
+        // A full bag takes no new item, and then nothing is paid.
+        Bag.MoneyController.AddMoney(5);
+        for (int i = 1; i < Bag.PlayerInventory.width; i++) Bag.PlayerInventory.addItemToInventoryLoad(i, 2, 1);
+        Bag.PlayerInventory.updateItemList();
+        Slot("ShopInventory", 0).GetComponent<ShopSlotsBuy>().BuyButton();
+        shop.BuyButton();
+        Assert.Equal((5, 0), (Bag.MoneyController.GetMoney(), Bag.PlayerInventory.HowManyItems(1)));
 
         shop.CloseShop();
         Assert.Empty(Inv("ShopInventory").ItemsInInventory);

@@ -54,8 +54,7 @@ public class ADSInitialize : MonoBehaviour
     public void ShowVideo(bool damageOrDayli = false)
     {
         _damageOrDayli = damageOrDayli;
-        ShowAdPlacementContent ad = null;
-        ad = Monetization.GetPlacementContent(videoAd) as ShowAdPlacementContent;
+        ShowAdPlacementContent ad = Monetization.GetPlacementContent(videoAd) as ShowAdPlacementContent;
         
         // Shows nothing when the placement is not a rewarded video.
         if (ad != null)

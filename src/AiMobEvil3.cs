@@ -356,7 +356,7 @@ public class AiMobEvil3 : MonoBehaviour
                 {
                     // The ranged variant also fires a projectile at 5 units per second toward the
                     // player.
-                    GameObject shuriken = Instantiate(_attackPrefab, transform.position, transform.rotation) as GameObject;
+                    GameObject shuriken = Instantiate(_attackPrefab, transform.position, transform.rotation);
                     shuriken.transform.LookAt(player.transform);
                     Vector3 targetDir = player.position - transform.position;
                     targetDir.Normalize();

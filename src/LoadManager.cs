@@ -60,9 +60,7 @@ public class LoadManager : MonoBehaviour
         for (int i = 0; i < _minesShowUIController._levelsobj.Length; i++)
         {
             // A missing key reads as 0, so a mine is shown only when its key was saved as 1.
-            int z = PlayerPrefs.GetInt("Mine" + i);
-
-            if (z == 1)
+            if (PlayerPrefs.GetInt("Mine" + i) == 1)
             {
                 _minesShowUIController._levelsobj[i].SetActive(true);
             }

@@ -52,8 +52,7 @@ public class LoadManagerTown : MonoBehaviour {
         byte b = 0;
         for (int i = 0; i < _minesShowController._minePanelMine.Length; i++)
         {
-            int c = PlayerPrefs.GetInt("Mine" + i);
-            if (c == 1)
+            if (PlayerPrefs.GetInt("Mine" + i) == 1)
             {
                 b++;
                 _minesShowController.LoadMine(i);

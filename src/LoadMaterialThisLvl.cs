@@ -19,7 +19,7 @@ public class LoadMaterialThisLvl : MonoBehaviour
     /// </summary>
     public void LoadMaterial()
     {
-      Levels _level = _minesLevelDB.MinesOre[(byte)GameControllerStatic.CurLevel];
+      Levels _level = _minesLevelDB.MinesOre[GameControllerStatic.CurLevel];
       for (byte i = 0; i < _level.Ores.Length; i++)
       {
         // A single-ID entry is always reloaded. A multi-ID entry loads only the slots that are

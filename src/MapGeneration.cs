@@ -24,7 +24,7 @@ public class MapGeneration : MonoBehaviour
     }
     void StartResp()
     {
-        Levels _level = _minesLevelDB.MinesOre[(byte)GameControllerStatic.CurLevel];
+        Levels _level = _minesLevelDB.MinesOre[GameControllerStatic.CurLevel];
         for (byte i = 0; i < gameObject.transform.childCount; i++)
         {
             // The int Random.Range leaves out Max, so a level range of 0 to 100 rolls 0 to 99. Ore

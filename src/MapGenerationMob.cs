@@ -15,7 +15,7 @@ public class MapGenerationMob : MonoBehaviour {
     }
 
     void StartResp() {
-        Levels _level = _minesLevelDB.MinesOre[(byte)GameControllerStatic.CurLevel];
+        Levels _level = _minesLevelDB.MinesOre[GameControllerStatic.CurLevel];
         for (byte i = 0; i < gameObject.transform.childCount; i++) {
             // The int Random.Range leaves out Max. The first ore whose inclusive range holds the
             // roll wins. With no match, the child keeps its current material and loot.

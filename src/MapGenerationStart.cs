@@ -33,7 +33,7 @@ public class MapGenerationStart : MonoBehaviour
 
         // CurLevel indexes MinesOre directly, so every level number reachable in play needs an
         // entry in the database.
-        Levels Ore = _minesLevelDB.MinesOre[(int)GameControllerStatic.CurLevel];
+        Levels Ore = _minesLevelDB.MinesOre[GameControllerStatic.CurLevel];
         // The byte counter covers at most 255 children; with 256 or more it wraps to 0 and the
         // loop never ends.
         for (byte i = 0; i < gameObject.transform.childCount; i++)

@@ -58,7 +58,7 @@ public class MinesShowUIController : MonoBehaviour
     {
         // Adds count points, the number the popup shows.
         _scoresMines[numberMine] += count;
-        MobTextNumber((byte)count);
+        MobTextNumber(count);
         // At the threshold the level rises and the score restarts from 0; any overshoot is
         // dropped.
         if (_scoresMines[numberMine] >= _scoresMinesMax[numberMine])

@@ -18,8 +18,7 @@ public class MusicManager : MonoBehaviour
         // can repeat.
         if (!_audio.isPlaying)
         {
-            int _rando = Random.Range(0, _musicManager.Length);
-            _audio.clip = _musicManager[_rando];
+            _audio.clip = _musicManager[Random.Range(0, _musicManager.Length)];
             _audio.Play();
         }
     }

@@ -83,9 +83,7 @@ public class PlayerMoveController2 : MonoBehaviour
 
     public void ShootLaser()
     {
-        Instantiate(distanceBullet, AttackPlayer.transform.position,
-            new Quaternion(AttackPlayer.rotation.x, AttackPlayer.rotation.y, AttackPlayer.rotation.z,
-                AttackPlayer.rotation.w));
+        Instantiate(distanceBullet, AttackPlayer.position, AttackPlayer.rotation);
         // Locks movement for attackTime seconds; Update counts this down and releases it.
         attackTimerCounter = attackTime;
         attacking = true;

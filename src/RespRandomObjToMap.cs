@@ -16,18 +16,14 @@ public class RespRandomObjToMap : MonoBehaviour
     /// </summary>
     public Vector3 RandomResp(Collider col)
     {
-      
-        Vector3 position = new Vector3(Random.Range(col.bounds.min.x, col.bounds.max.x), -0.71f,  
+        return new Vector3(Random.Range(col.bounds.min.x, col.bounds.max.x), -0.71f,
             Random.Range(col.bounds.min.z, col.bounds.max.z));
-
-        return position;
     }
 
     public Sprite RandomSprite()
     {
         // The integer overload of Range excludes the upper bound, so every index is valid if the
         // array is not empty.
-        int numA = Random.Range(0, _sprites.Length);
-        return _sprites[numA];
+        return _sprites[Random.Range(0, _sprites.Length)];
     }
 }

@@ -48,7 +48,7 @@ public class RestartLevelController : MonoBehaviour
         GameObject[] allEnemy = GameObject.FindGameObjectsWithTag("IM");
         for (int i = 0; i < allEnemy.Length; i++)
         {
-            Destroy(allEnemy[i].gameObject);
+            Destroy(allEnemy[i]);
         }
         
         Instantiate(NewGame, RespMap.transform.position, RespMap.transform.rotation);

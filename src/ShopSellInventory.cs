@@ -145,7 +145,7 @@ public class ShopSellInventory : MonoBehaviour
             // Saves right after deleting, so the sold items stay gone after the next load.
             ItemsInInventory.SaveThisIntory();
             Cost = 0;
-            AllCost.text = 0.ToString() + string.Empty;
+            AllCost.text = "0";
         }
     }
 }

@@ -28,21 +28,21 @@ public class SkillsController : MonoBehaviour
         if (Random.Range(0, 20 + (byte)_skills[skill] * 2) == 1)
         {
             // Rounding to one decimal keeps float drift from building up over many +0.1 steps.
-            _skills[skill] = (float)System.Math.Round((float)(_skills[skill] + 0.1f), 1);
+            _skills[skill] = (float)System.Math.Round(_skills[skill] + 0.1f, 1);
 
             // Only skills 0 to 3 have text. Any other index keeps the previous message.
             switch (skill)
             {
-                case (byte)0:
+                case 0:
                     _skillUpText.text = "Idle mining +0.1%";
                     break;
-                case (byte)1:
+                case 1:
                     _skillUpText.text = "Click mining +0.1%";
                     break;
-                case (byte)2:
+                case 2:
                     _skillUpText.text = "Swordsmanship +0.1%";
                     break;
-                case (byte)3:
+                case 3:
                     _skillUpText.text = "Herbalism +0.1%";
                     break;
             }

@@ -191,8 +191,8 @@ public class AiMobEvil3 : MonoBehaviour
                     }
                     Vector3 targetDir = player.position - transform.position;
                     targetDir.Normalize();
-                    float moveSpeed = speed * Time.deltaTime;
-                    transform.position = transform.position + targetDir * moveSpeed;
+                    float step = speed * Time.deltaTime;
+                    transform.position = transform.position + targetDir * step;
                     moveDirection = targetDir;
                 }
 
@@ -210,8 +210,8 @@ public class AiMobEvil3 : MonoBehaviour
                     _animEnemy.SetBool("Walk", false);
                     Vector3 targetDir = walkZone.transform.position - transform.position;
                     targetDir.Normalize();
-                    float moveSpeed = speed * Time.deltaTime;
-                    transform.position = transform.position + targetDir * moveSpeed;
+                    float step = speed * Time.deltaTime;
+                    transform.position = transform.position + targetDir * step;
                     moveDirection = targetDir;
                     if (walkZone != null)
                     {
@@ -244,8 +244,8 @@ public class AiMobEvil3 : MonoBehaviour
                     }
                     Vector3 targetDir = player.position - transform.position;
                     targetDir.Normalize();
-                    float moveSpeed = speed * Time.deltaTime;
-                    transform.position = transform.position + targetDir * moveSpeed;
+                    float step = speed * Time.deltaTime;
+                    transform.position = transform.position + targetDir * step;
                     moveDirection = targetDir;
                 }
 
@@ -261,8 +261,8 @@ public class AiMobEvil3 : MonoBehaviour
                     _animEnemy.SetBool("Walk", false);
                     Vector3 targetDir = walkZone.transform.position - transform.position;
                     targetDir.Normalize();
-                    float moveSpeed = speed * Time.deltaTime;
-                    transform.position = transform.position + targetDir * moveSpeed;
+                    float step = speed * Time.deltaTime;
+                    transform.position = transform.position + targetDir * step;
                     moveDirection = targetDir;
                     if (walkZone != null)
                     {

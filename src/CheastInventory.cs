@@ -94,9 +94,9 @@ public class CheastInventory : MonoBehaviour
     }
     
         
-    public void AddCheast222(int cheastClass222)
+    public void AddCheast222(int cheastClass)
     {
-        AddCheast((byte) cheastClass222);
+        AddCheast((byte) cheastClass);
     }
     
     

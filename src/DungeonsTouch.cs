@@ -7,7 +7,7 @@ public class DungeonsTouch : MonoBehaviour
     [SerializeField]
     private BottonTeleportDung _chestTouchPanel;
     
-    private bool _inventoryOpen;
+    private bool _buttonCreated;
     [SerializeField]
     private byte _IDDung;
 
@@ -17,17 +17,17 @@ public class DungeonsTouch : MonoBehaviour
         {
             // The flag means the button already exists. The prefab is created on the first player
             // entry only and reused afterwards.
-            if (!_inventoryOpen)
+            if (!_buttonCreated)
             {
                 // The prefab must sit at this path under a Resources folder.
                 GameObject _buttonTeleportPrefab = Resources.Load<GameObject>("Dungeons/ButtonOpenDungeon");
-                GameObject CivilizationButtonTeleport_ = Instantiate(_buttonTeleportPrefab, transform.position, transform.rotation);
-                _chestTouchPanel = CivilizationButtonTeleport_.GetComponent<BottonTeleportDung>();
+                GameObject buttonTeleport = Instantiate(_buttonTeleportPrefab, transform.position, transform.rotation);
+                _chestTouchPanel = buttonTeleport.GetComponent<BottonTeleportDung>();
 
                 _chestTouchPanel._button.GetComponent<Button>().onClick.AddListener(OpenTeleportButton);
                 // Parented to the trigger so the button goes away with it.
-                CivilizationButtonTeleport_.transform.SetParent(this.gameObject.transform);
-                _inventoryOpen = true;
+                buttonTeleport.transform.SetParent(this.gameObject.transform);
+                _buttonCreated = true;
             }
             _chestTouchPanel._button.SetActive(true);
         }

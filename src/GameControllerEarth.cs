@@ -23,21 +23,21 @@ public class GameControllerEarth : MonoBehaviour
         {
             // The roll is 0 to 99: 0-15 chest (16%), 16-20 dungeon (5%), 21-25 boss (5%), 26-40
             // herbs (15%), 41-90 enemy wave (50%), 91-99 nothing.
-            int ResepReason = Random.Range(0, 100);
-            if (ResepReason <= 15)
+            int respReason = Random.Range(0, 100);
+            if (respReason <= 15)
             {
                 RespChest();
             }
-            else if(ResepReason <= 20){
+            else if(respReason <= 20){
                 RespDungeon();
             }
-            else if(ResepReason <= 25){
+            else if(respReason <= 25){
                 RespBoss();
             }
-            else if(ResepReason <= 40){
+            else if(respReason <= 40){
                 RespHerbs();
             }
-            else if (ResepReason <= 90){
+            else if (respReason <= 90){
                 EnemyResp = (byte)Random.Range(0, MobsRespLevels.Instance.MobsLevel.Count);
                 // Integer Range excludes its maximum, so a wave has 1 to 3 mobs.
                 MaxEnemy = (byte)Random.Range(1, 4);
@@ -99,12 +99,12 @@ public class GameControllerEarth : MonoBehaviour
         float z = Random.Range(Resp.bounds.min.z, Resp.bounds.max.z);
 
         Vector3 _RespPosition = new Vector3(x, Resp.transform.position.y, z);
-        GameObject _Dung = 
+        GameObject _Chest = 
         Instantiate(MobsRespLevels.Instance.RaresLevel[0], 
         _RespPosition, 
         transform.rotation);
 
-        _Dung.transform.SetParent(gameObject.transform);
+        _Chest.transform.SetParent(gameObject.transform);
     }
     public void RespDungeon(){
 
@@ -136,15 +136,15 @@ public class GameControllerEarth : MonoBehaviour
             float z = Random.Range(Resp.bounds.min.z, Resp.bounds.max.z);
 
             Vector3 _RespPosition = new Vector3(x, Resp.transform.position.y, z);
-            GameObject _Dung =
+            GameObject _Boss =
             Instantiate(MobsRespLevels.Instance.BossLevel[EnemyResp],
             _RespPosition,
             transform.rotation);
 
-            AiMobEvil3 _AiMobEvil3 = _Dung.GetComponent<AiMobEvil3>();
+            AiMobEvil3 _AiMobEvil3 = _Boss.GetComponent<AiMobEvil3>();
             _AiMobEvil3.walkZone = Resp;
 
-        _Dung.transform.SetParent(gameObject.transform);
+        _Boss.transform.SetParent(gameObject.transform);
 
         EnemyToMap++;
     }

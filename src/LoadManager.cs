@@ -77,14 +77,14 @@ public class LoadManager : MonoBehaviour
         _playerInventory.deleteAllItems();
         for (int i = 0; i < _playerInventory.SlotContainer.transform.childCount; i++)
         {
-            int ItemNuber = PlayerPrefs.GetInt("SeveItemNumber" + i);
+            int ItemNumber = PlayerPrefs.GetInt("SeveItemNumber" + i);
             int ItemID = PlayerPrefs.GetInt("SeveItemID" + i);
             int ItemValue = PlayerPrefs.GetInt("SeveItemValue" + i);
             // Slots saved with ID 0 or 99 stay empty. Slots that were never saved read as 0 and
             // stay empty too.
             if (ItemID != 99 && ItemID != 0)
             {
-                _playerInventory.addItemToInventoryLoad(ItemNuber, ItemID, ItemValue);
+                _playerInventory.addItemToInventoryLoad(ItemNumber, ItemID, ItemValue);
             }
         }
         _playerInventory.stackableSettings();
@@ -96,12 +96,12 @@ public class LoadManager : MonoBehaviour
         _characterSystem.deleteAllItems();
         for (int i = 0; i < _characterSystem.SlotContainer.transform.childCount; i++)
         {
-            int ItemNuber = PlayerPrefs.GetInt("SeveItemNumberE" + i);
+            int ItemNumber = PlayerPrefs.GetInt("SeveItemNumberE" + i);
             int ItemID = PlayerPrefs.GetInt("SeveItemIDE" + i);
             int ItemValue = PlayerPrefs.GetInt("SeveItemValueE" + i);
             if (ItemID != 99 && ItemID != 0)
             {
-                _characterSystem.addItemToInventoryLoad(ItemNuber, ItemID, ItemValue);
+                _characterSystem.addItemToInventoryLoad(ItemNumber, ItemID, ItemValue);
             }
         }
         _characterSystem.stackableSettings();

@@ -49,23 +49,23 @@ public class LoadManagerTown : MonoBehaviour {
 
     void LoadMine()
     {
-        byte b = 0;
+        byte lastShownMine = 0;
         for (int i = 0; i < _minesShowController._minePanelMine.Length; i++)
         {
             if (PlayerPrefs.GetInt("Mine" + i) == 1)
             {
-                b++;
+                lastShownMine++;
                 _minesShowController.LoadMine(i);
             }
         }
 
-        // Shows the unlocked mines plus the next two indexes. With one mine unlocked, b is 3 and
-        // mines 4 onward are hidden.
-        b += 2;
+        // Shows the unlocked mines plus the next two indexes. With one mine unlocked,
+        // lastShownMine is 3 and mines 4 onward are hidden.
+        lastShownMine += 2;
 
         for (int i = 0; i < _minesShowController._minePanelMine.Length; i++)
         {
-            if (i > b && _minesShowController._minePanelMine[i] != null)
+            if (i > lastShownMine && _minesShowController._minePanelMine[i] != null)
             {
                 _minesShowController.HideMine(i);
             }

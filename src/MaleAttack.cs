@@ -114,11 +114,11 @@ public class MaleAttack : MonoBehaviour
         _slideMob.value = MobCollision.CurrentHealth;
     }
 
-    public void SetHerbCollision(AlchemyHealth MobCollision)
+    public void SetHerbCollision(AlchemyHealth HerbCollision)
     {
         _slideMob.gameObject.SetActive(true);
-        _slideMob.maxValue = MobCollision._maxHealth;
-        _slideMob.value = MobCollision._currentHealth;
+        _slideMob.maxValue = HerbCollision._maxHealth;
+        _slideMob.value = HerbCollision._currentHealth;
     }
 
 
@@ -127,13 +127,13 @@ public class MaleAttack : MonoBehaviour
         _target = mob;
     }
 
-    public void SetTargetHerb(AlchemyHealth mob)
+    public void SetTargetHerb(AlchemyHealth herb)
     {
-        _targetHerbs = mob;
+        _targetHerbs = herb;
     }
 
-    public void SetTargetCrystal(AlchemyHealth mob)
+    public void SetTargetCrystal(AlchemyHealth crystal)
     {
-        _targetCrystals = mob;
+        _targetCrystals = crystal;
     }
 }

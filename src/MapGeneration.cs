@@ -30,7 +30,7 @@ public class MapGeneration : MonoBehaviour
             // The int Random.Range leaves out Max, so a level range of 0 to 100 rolls 0 to 99. Ore
             // ranges include both ends, and the first match wins. A roll that matches no ore
             // leaves the child unchanged.
-            int ChansRemember = Random.Range((int)_level._rangeResp.Min, (int)_level._rangeResp.Max);
+            int roll = Random.Range((int)_level._rangeResp.Min, (int)_level._rangeResp.Max);
             // Inactive children are switched back on before they get an ore.
             if (!gameObject.transform.GetChild(i).gameObject.activeSelf)
             {
@@ -38,7 +38,7 @@ public class MapGeneration : MonoBehaviour
             }
             for (byte ii = 0; ii < _level.Ores.Length; ii++)
             {
-                if (ChansRemember >= _level.Ores[ii]._rangeResp.Min && ChansRemember <= _level.Ores[ii]._rangeResp.Max)
+                if (roll >= _level.Ores[ii]._rangeResp.Min && roll <= _level.Ores[ii]._rangeResp.Max)
                 {
                     if (_level.Ores[ii].OreID.Length == 1)
                     {

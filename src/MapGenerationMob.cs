@@ -19,9 +19,9 @@ public class MapGenerationMob : MonoBehaviour {
         for (byte i = 0; i < gameObject.transform.childCount; i++) {
             // The int Random.Range leaves out Max. The first ore whose inclusive range holds the
             // roll wins. With no match, the child keeps its current material and loot.
-            int ChansRemember = Random.Range((int)_level._rangeResp.Min, (int)_level._rangeResp.Max);
+            int roll = Random.Range((int)_level._rangeResp.Min, (int)_level._rangeResp.Max);
             for (byte ii = 0; ii < _level.Ores.Length; ii++) {
-                if (ChansRemember >= _level.Ores[ii]._rangeResp.Min && ChansRemember <= _level.Ores[ii]._rangeResp.Max) {
+                if (roll >= _level.Ores[ii]._rangeResp.Min && roll <= _level.Ores[ii]._rangeResp.Max) {
                     if (_level.Ores[ii].OreID.Length == 1) {
                         gameObject.transform.GetChild(i).GetComponent<MeshRenderer>().material = _loadMaterialThisLvl.MaterialDB[_level.Ores[ii].OreID[0]];
                         gameObject.transform.GetChild(i).GetComponent<Ore>()._idOreLoot = _level.Ores[ii].OreID[0];

@@ -33,7 +33,7 @@ public class MapGenerationStart : MonoBehaviour
 
         // CurLevel indexes MinesOre directly, so every level number reachable in play needs an
         // entry in the database.
-        Levels Ore = _minesLevelDB.MinesOre[GameControllerStatic.CurLevel];
+        Levels _level = _minesLevelDB.MinesOre[GameControllerStatic.CurLevel];
         // The byte counter covers at most 255 children; with 256 or more it wraps to 0 and the
         // loop never ends.
         for (byte i = 0; i < gameObject.transform.childCount; i++)
@@ -41,22 +41,22 @@ public class MapGenerationStart : MonoBehaviour
 
             // The int overload of Random.Range excludes Max, so an ore whose range starts at the
             // table's Max is never chosen.
-            int random = Random.Range((int)Ore._rangeResp.Min, (int)Ore._rangeResp.Max);
-            for(byte j = 0; j < Ore.Ores.Length; j++)
+            int random = Random.Range((int)_level._rangeResp.Min, (int)_level._rangeResp.Max);
+            for(byte j = 0; j < _level.Ores.Length; j++)
             {
                 // Both bounds are inclusive, so overlapping ranges go to the first matching ore; a
                 // roll that matches no range leaves that block's material and loot unchanged.
-                if (random >= Ore.Ores[j]._rangeResp.Min && random <= Ore.Ores[j]._rangeResp.Max)
+                if (random >= _level.Ores[j]._rangeResp.Min && random <= _level.Ores[j]._rangeResp.Max)
                 {
-                    if (Ore.Ores[j].OreID.Length == 1)
+                    if (_level.Ores[j].OreID.Length == 1)
                     {
-                        gameObject.transform.GetChild(i).GetComponent<MeshRenderer>().material = _loadMaterialThisLvl.MaterialDB[Ore.Ores[j].OreID[0]];
-                        gameObject.transform.GetChild(i).GetComponent<Ore>()._idOreLoot = Ore.Ores[j].OreID[0];
+                        gameObject.transform.GetChild(i).GetComponent<MeshRenderer>().material = _loadMaterialThisLvl.MaterialDB[_level.Ores[j].OreID[0]];
+                        gameObject.transform.GetChild(i).GetComponent<Ore>()._idOreLoot = _level.Ores[j].OreID[0];
                         break;
                     }
                     // Several OreIDs in one entry share its roll range equally, one picked
                     // uniformly.
-                    byte random2 = Ore.Ores[j].OreID[Random.Range(0,Ore.Ores[j].OreID.Length)];
+                    byte random2 = _level.Ores[j].OreID[Random.Range(0,_level.Ores[j].OreID.Length)];
                     gameObject.transform.GetChild(i).GetComponent<MeshRenderer>().material = _loadMaterialThisLvl.MaterialDB[random2];
                     gameObject.transform.GetChild(i).GetComponent<Ore>()._idOreLoot = random2;
                     break;

@@ -105,18 +105,18 @@ public class MinesShowUIController : MonoBehaviour
         return (ushort)(number * 30 + 30);
     }
 
-    public void MobTextNumber(byte text)
+    public void MobTextNumber(byte number)
     {
         // Advances first, so the first popup uses slot 1 and slot 0 only after the pool wraps.
         textNumber++;
         if (_textNumber.Length > textNumber)
         {
-            _textNumberText[textNumber].text = text.ToString();
+            _textNumberText[textNumber].text = number.ToString();
         }
         else
         {
             textNumber = 0;
-            _textNumberText[textNumber].text = text.ToString();
+            _textNumberText[textNumber].text = number.ToString();
         }
         _textNumber[textNumber].transform.position = Camera.main.WorldToScreenPoint(_player.position);
         _textNumber[textNumber].SetActive(true);

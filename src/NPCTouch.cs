@@ -4,7 +4,6 @@ public class NPCTouch : MonoBehaviour
 {
     public NPCController _nPCController;
     public byte _idNpc = 0;
-    private GameObject collision;
     private void OnTriggerEnter(Collider collision)
     {
         // Contains, not equality, so any tag with "Player" in it opens the dialog.

@@ -56,9 +56,9 @@ public class Ore : MonoBehaviour
     /// _curMaterial is captured only when highlighting, so the off branch restores whatever the
     /// last highlight stored.
     /// </summary>
-    public void LightObj(bool uron)
+    public void LightObj(bool lightOn)
     {
-        if (uron)
+        if (lightOn)
         {
             _curMaterial = GetComponent<MeshRenderer>().material;
             GetComponent<MeshRenderer>().materials = new Material[] { _curMaterial, _lightMaterial };

@@ -98,17 +98,17 @@ public class OreAttack : MonoBehaviour
         }
     }
 
-    public void SetAttackBool( bool asd)
+    public void SetAttackBool(bool attackBool)
     {
-        _attackBool = asd;
+        _attackBool = attackBool;
     }
-    public void SetOrTesteDie(GameObject asd)
+    public void SetOrTesteDie(GameObject orTestDie)
     {
-        _orTestDie = asd;
+        _orTestDie = orTestDie;
     }
-    public void SetAttackOne(bool asd)
+    public void SetAttackOne(bool attacOne)
     {
-        _attacOne = asd;
+        _attacOne = attacOne;
     }
 
 }

@@ -33,8 +33,8 @@ public class PlayerAttack : MonoBehaviour
         }
     }
 
-    public void SetAttackType(byte newCount)
+    public void SetAttackType(byte newType)
     {
-        _typeAtack = newCount;
+        _typeAtack = newType;
     }
 }

@@ -25,8 +25,6 @@ public class PlayerTouch : MonoBehaviour
 
     [SerializeField] private AttackMode _attackMode;
 
-    private bool asd;
-
     public void OnTriggerEnter(Collider other)
     {
         // Tags are matched with Contains, so any tag containing "Ore" counts, and ore is checked

@@ -16,8 +16,8 @@ public class RespRoomSingleton : MonoBehaviour
     /// <summary>
     /// No bounds check: an index past the prefab array throws.
     /// </summary>
-    public GameObject GetRoomPrefabs(byte asd)
+    public GameObject GetRoomPrefabs(byte id)
     {
-        return PrefabsRoom[asd];
+        return PrefabsRoom[id];
     }
 }

@@ -16,7 +16,7 @@ public class RestartLevelController : MonoBehaviour
     {
         PaneMenuClose.SetActive(false);
         GameControllerStatic.CurLevel = newLevel;
-        StartCoroutine(DiePlayeR());
+        StartCoroutine(WarpNewGame());
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ public class RestartLevelController : MonoBehaviour
         
     }
     
-    IEnumerator DiePlayeR()
+    IEnumerator WarpNewGame()
     {
         // The short delay lets the panel close before objects tagged "IM" are destroyed and the
         // new game is spawned.

@@ -63,7 +63,7 @@ public class SingletonOre : MonoBehaviour
 	/// Ids up to 19 index MaterialDB directly. Larger ids come in shifted by 25 from Ore, so id 45
 	/// uses MaterialDB[20].
 	/// </summary>
-	public void RespLoot(byte id ,Vector3 position, Transform asd)
+	public void RespLoot(byte id ,Vector3 position, Transform parent)
 	{
 		_curlootOreResp = GetOre();
 		_curlootOreResp.GetComponent<Loot>().SetIdOre(id);

@@ -106,9 +106,9 @@ public class OreAttack : MonoBehaviour
     {
         _orTestDie = orTestDie;
     }
-    public void SetAttackOne(bool attacOne)
+    public void SetAttackOne(bool attackOne)
     {
-        _attacOne = attacOne;
+        _attacOne = attackOne;
     }
 
 }
